@@ -251,7 +251,7 @@ namespace GARLATOR
         {
             strVersions = "";
 
-            using (RegistryKey ndpKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "").OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\"))
+            using (RegistryKey ndpKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default).OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\"))
             {
                 foreach (string versionKeyName in ndpKey.GetSubKeyNames())
                 {
@@ -317,7 +317,7 @@ namespace GARLATOR
         public static void GetDotNetVersion_4_5_OrAbove_FromRegistry( out string strVersion )
         {
             strVersion = "";
-            using (RegistryKey ndpKey_4_5 = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "").OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
+            using (RegistryKey ndpKey_4_5 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default).OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
             {
                 strVersion = ndpKey_4_5.GetValue("Version", "").ToString();
             }
@@ -330,7 +330,7 @@ namespace GARLATOR
         public static void GetDotNetRelease_4_5_OrAbove_FromRegistry( out long nRelease )
         {
             nRelease = 0;
-            using (RegistryKey ndpKey_4_5 = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "").OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
+            using (RegistryKey ndpKey_4_5 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default).OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
             {
                 nRelease = ObjectExt.GetSafelong(ndpKey_4_5.GetValue("Release", ""));
             }

@@ -30,7 +30,7 @@ namespace GARLATOR
         /// Logs to Error_log.txt beside the executable. A failure to write is swallowed, so the
         /// message box still shows. Always returns false, so a caller can write return Log2(...).
         /// </summary>
-        public static bool Log2(string strMsg, bool bShowMessage)
+        public static bool Log2(string strMsg, bool bShowMessage = true)
         {
             string strLogFile = "";
             string strApplicationPath;
@@ -62,7 +62,7 @@ namespace GARLATOR
         /// The write is skipped when bLog is false. A write failure never stops the throw when
         /// bThrow is set.
         /// </summary>
-        public static bool Log(string strMsg, bool bThrow, bool bLog)
+        public static bool Log(string strMsg, bool bThrow = true, bool bLog = true)
         {
             string strLogFile = "";
             string strApplicationPath;

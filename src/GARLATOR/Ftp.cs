@@ -552,7 +552,7 @@ namespace GARLATOR
                   // 204870656 bytes by multiplying by 1024.
                   s = StringExt.FindEraseRest(s, " kbytes");
                   s = StringExt.FindEraseBegin(s, "150 ");
-                  StrFunc.MakeValidString(StrFunc.CONV.CALBELOR_STRING_INTEGER, ref s);
+                  StrFunc.MakeValidString(StrFunc.CONV.BSM_STRING_INTEGER, ref s);
                   StrFunc.StringToInt(s, ref imax);
                   imax *= 1024;
                }

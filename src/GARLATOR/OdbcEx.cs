@@ -1988,13 +1988,13 @@ namespace GARLATOR
 							{
 								// Fält med rtf-innehåll ska konverteras till doccode-ordningen
 								strVal = strVal.Replace("\\", "\\\\");
-								StrFunc.MakeValidString(StrFunc.CONV.CALBELOR_STRING_RTF_LINEBREAKS, ref strVal);
+								StrFunc.MakeValidString(StrFunc.CONV.BSM_STRING_RTF_LINEBREAKS, ref strVal);
 							}
 							break;
 					}
 					// The column name is converted to the doc-code form after the value has been
 					// read, so that GetFieldVal still sees the raw column name.
-					StrFunc.MakeValidString(StrFunc.CONV.CALBELOR_STRING_DOCCODE, ref strCol);
+					StrFunc.MakeValidString(StrFunc.CONV.BSM_STRING_DOCCODE, ref strCol);
 					hash[strCol] = strVal; 
 				}
 			}
@@ -2387,7 +2387,7 @@ namespace GARLATOR
                         if ( StrFunc.IsAllCharDigits(ref strReturn) )
                             return strReturn;
                         
-						StrFunc.MakeValidString(StrFunc.CONV.CALBELOR_STRING_INTEGER, ref strReturn);
+						StrFunc.MakeValidString(StrFunc.CONV.BSM_STRING_INTEGER, ref strReturn);
 
 						if (StringExt.IsEmpty(strReturn))
 							return "NULL";
@@ -2395,7 +2395,7 @@ namespace GARLATOR
 						break;
 					case SQL_FIELD.BOOLEAN: 
 						strReturn = strVal;
-						StrFunc.MakeValidString(StrFunc.CONV.CALBELOR_SQL_BOOLEAN, ref strReturn);
+						StrFunc.MakeValidString(StrFunc.CONV.BSM_SQL_BOOLEAN, ref strReturn);
 						break;
 					case SQL_FIELD.NUMERIC: 
 

@@ -319,7 +319,7 @@ namespace GARLATOR
             return BR(str, iRows);
         }
 
-        public static string BR(string strMsg,int iRows=1) 
+        public static string BR(this string strMsg,int iRows=1) 
         {
             return BR(iRows) + strMsg;
         }

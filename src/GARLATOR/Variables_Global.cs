@@ -563,9 +563,9 @@ namespace GARLATOR
                         // 10:30:00 has 0 seconds, so it prints as a date only and the hours and
                         // minutes are dropped.
                         if (dt.TimeOfDay.Seconds < 1)
-                            strValue = dt.FormatDate("ISODATE");
+                            strValue = dt.FormatDate(Date.DateFormatType.ISODATE);
                         else
-                            strValue = dt.FormatDate("ISODATE H:M:S");
+                            strValue = dt.FormatDate(Date.DateFormatType.DATETIME);
                         return strValue;
 
                     default:
@@ -613,9 +613,9 @@ namespace GARLATOR
                     case (System.TypeCode.DateTime):
                         DateTime dt = (DateTime)row[iField];
                         if (dt.TimeOfDay.Seconds < 1)
-                            strValue = dt.FormatDate("ISODATE");
+                            strValue = dt.FormatDate(Date.DateFormatType.ISODATE);
                         else
-                            strValue = dt.FormatDate("ISODATE H:M:S");
+                            strValue = dt.FormatDate(Date.DateFormatType.DATETIME);
                         return strValue;
 
                     default:

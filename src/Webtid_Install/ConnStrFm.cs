@@ -5,8 +5,6 @@ using System.Management;
 using System.Windows.Forms;
 using Microsoft.Web.Administration;
 using Microsoft.Win32;
-using Operativsystem;
-using Ookii.Dialogs;
 using static Webtid_Install.InstallFm;
 
 namespace Webtid_Install

@@ -306,7 +306,7 @@ namespace Webtid_Install
             string strBackUpConfigFile = "";
             try
             {
-                string strExePath = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
+                string strExePath = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
                 DirectoryInfo diBackup = System.IO.Directory.CreateDirectory(strExePath + @"\Backup");
                 string strWebConfig = strSitePath + @"\web.config";
                 if (File.Exists(strWebConfig))
@@ -334,7 +334,7 @@ namespace Webtid_Install
         {
             try
             {
-                string strExePath = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
+                string strExePath = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
                 DirectoryInfo diBackup = System.IO.Directory.CreateDirectory(strExePath + @"\Backup");
                 string strBackUpConfigFile = diBackup.FullName + @"\web.config";
                 if (File.Exists(strBackUpConfigFile))

@@ -446,7 +446,7 @@ namespace Webtid_Install
             string str = "";
             try
             {
-                string strScanFPath = GARLATOR.GARLATORReg.GetRegistryVal(Registry.CurrentConfig, strMainRegPath, "ScanLevFaktPath");
+                string strScanFPath = GARLATORReg.GetRegistryVal(Registry.CurrentConfig, strMainRegPath, "ScanLevFaktPath");
                 str = string.Format("   Leverantörsfakturor: {0}\r\n", strScanFPath);
             }
             catch (Exception ex)

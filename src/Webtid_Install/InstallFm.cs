@@ -228,7 +228,7 @@ namespace Webtid_Install
         /// Adds one row to the list and one line to the log file. Any error is logged, never
         /// thrown, so a reporting failure can't break the check that called it.
         /// </summary>
-        private void InsertLogItem(string strItem, LI Icon, string strNote)
+        private void InsertLogItem(string strItem, LI Icon, string strNote = "")
         {
             try
             {
@@ -636,6 +636,7 @@ namespace Webtid_Install
         public const string WEBTID_PRE = "webtid_pre.exe";
         private const string WEBTID_CURVER = "webtid_curver.txt";
         private const string _strWebtidPool = "WEBTID";
+        private static string _strWebtidSite = "WEBTID";
 
         #region ConnectionStrings
         public static void GetConnStrings(string strCompany,
