@@ -90,7 +90,7 @@ su postgres -c "psql -qtAc \"select 1 from pg_roles where rolname='webtid'\"" | 
 su postgres -c "psql -qtAc \"select 1 from pg_database where datname='webtid'\"" | grep -q 1 ||
   su postgres -c "psql -qc 'create database webtid owner webtid'"
 PGPASSWORD=webtid psql -q -h 127.0.0.1 -U webtid webtid -c \
-  'create table if not exists GlobalReg (cKey varchar(100) primary key, cValue varchar(2000))' >/dev/null
+  'set client_min_messages=warning; create table if not exists GlobalReg (cKey varchar(100) primary key, cValue varchar(2000))' >/dev/null
 
 # The download server, stopped with the command.
 python3 "$STUBS/www/server.py" "$STUBS/www" "$WEBTID_HOST" &

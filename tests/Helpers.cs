@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Webtid_Install.Tests
+{
+    /// <summary>The stand-in host that stubs/host.sh prepared, put back as a fresh server before each test.</summary>
+    static class Host
+    {
+        public static string Folder { get { return Environment.GetEnvironmentVariable("WEBTID_HOST"); } }
+        public static string Windir { get { return Environment.GetEnvironmentVariable("windir"); } }
+        public static string WwwRoot { get { return Path.Combine(Folder, "inetpub", "wwwroot"); } }
+        public static string AppHostConfig { get { return Path.Combine(Windir, "system32", "inetsrv", "config", "applicationHost.config"); } }
+
+        public static string Stubs
+        {
+            get
+            {
+                string dir = Path.GetDirectoryName(typeof(Host).Assembly.Location);
+                while (!Directory.Exists(Path.Combine(dir, "stubs"))) dir = Path.GetDirectoryName(dir);
+                return Path.Combine(dir, "stubs");
+            }
+        }
+
+        public static void Reset()
+        {
+            File.Copy(Path.Combine(Stubs, "windows", "system32", "inetsrv", "config", "applicationHost.config"), AppHostConfig, true);
+            if (Directory.Exists(Path.Combine(WwwRoot, "WEBTID"))) Directory.Delete(Path.Combine(WwwRoot, "WEBTID"), true);
+            foreach (string log in new[] { "dism-features.txt", "programs.log", "wcf.log", "dotnet-repair.log" })
+                File.Delete(Path.Combine(Folder, log));
+            Registry.CurrentConfig.DeleteSubKeyTree("Software", false);
+            GARLATOR.BaseForm.Company = "";
+        }
+
+        public static string Log(string name)
+        {
+            string path = Path.Combine(Folder, name);
+            return File.Exists(path) ? File.ReadAllText(path) : "";
+        }
+    }
+
+    /// <summary>The program's main window, shown as the program shows it, with its handlers and result list.</summary>
+    sealed class Window : IDisposable
+    {
+        public readonly InstallFm Form;
+
+        public Window(string strPw = "")
+        {
+            Form = new InstallFm(strPw);
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        public object Call(string method, params object[] args)
+        {
+            MethodInfo mi = typeof(InstallFm).GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == method && (m.GetParameters().Length == args.Length || (args.Length == 0 && m.GetParameters().Length == 2 && m.GetParameters()[1].ParameterType == typeof(EventArgs))));
+            if (args.Length == 0 && mi.GetParameters().Length == 2) args = new object[] { Form, EventArgs.Empty };
+            try { return mi.Invoke(mi.IsStatic ? null : Form, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public T Field<T>(string name)
+        {
+            FieldInfo fi = typeof(InstallFm).GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)fi.GetValue(fi.IsStatic ? null : Form);
+        }
+
+        /// <summary>Each row of the result list as "Component | Note | Icon".</summary>
+        public List<string> Rows
+        {
+            get
+            {
+                return Field<ListView>("listViewResult").Items.Cast<ListViewItem>()
+                    .Select(i => i.Text + " | " + i.SubItems[1].Text + " | " + i.ImageKey).ToList();
+            }
+        }
+
+        public string Text { get { return string.Join("\n", Rows); } }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { f.Close(); f.Dispose(); }
+        }
+    }
+
+    /// <summary>
+    /// Answers the dialogs and message boxes a job opens: each answer in turn goes to the next
+    /// form that opens; one that finds no answer left is cancelled. Returns the caption and text of each.
+    /// </summary>
+    static class Dialogs
+    {
+        public static List<string> Answer(Action job, params Action<Form>[] answers)
+        {
+            List<string> seen = new List<string>();
+            HashSet<Form> known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            int next = 0;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && !known.Contains(o));
+                if (f == null) return;
+                known.Add(f);
+                seen.Add(f.Text + ": " + MessageText(f));
+                if (next < answers.Length) answers[next++](f);
+                else Click("Cancel", "No", "OK")(f);
+            };
+            timer.Start();
+            try { job(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return seen;
+        }
+
+        public static string MessageText(Form f)
+        {
+            FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return fi == null ? "" : (string)fi.GetValue(f);
+        }
+
+        /// <summary>Clicks the first button whose text is one of these.</summary>
+        public static Action<Form> Click(params string[] texts)
+        {
+            return f =>
+            {
+                List<Button> buttons = All(f).OfType<Button>().ToList();
+                foreach (string text in texts)
+                {
+                    Button b = buttons.FirstOrDefault(x => x.Text.Replace("&", "") == text);
+                    if (b != null) { b.PerformClick(); return; }
+                }
+                throw new InvalidOperationException("Ingen knapp " + string.Join("/", texts) + " i " + f.Text);
+            };
+        }
+
+        /// <summary>Sets a control's text, then clicks a button.</summary>
+        public static Action<Form> Fill(string control, string text, params string[] buttons)
+        {
+            return f =>
+            {
+                All(f).First(c => c.Name == control).Text = text;
+                Click(buttons)(f);
+            };
+        }
+
+        public static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in All(c)) yield return child;
+            }
+        }
+    }
+}
