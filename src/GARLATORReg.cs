@@ -318,9 +318,9 @@ class GARLATORReg
     }
     public static string[] GetRegistrySubKeys(RegistryKey rootKey, string strSubKey)
     {
-        // The subtree is opened read-only. The key must exist for GetSubKeyNames to be called on
-        // it.
+        // The subtree is opened read-only. A missing key has no subkeys.
         RegistryKey subKey = rootKey.OpenSubKey(strSubKey, RegistryKeyPermissionCheck.ReadSubTree);
+        if (subKey == null) return new string[0];
         String[] strNames = subKey.GetSubKeyNames();
         return strNames;
     }

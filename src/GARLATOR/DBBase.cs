@@ -84,7 +84,7 @@ namespace GARLATOR
     public static ArrayList GetCompanies()
     {
       ArrayList list = new ArrayList();
-      RegistryKey CompKey = Registry.CurrentConfig.CreateSubKey(@"Software\BYGGsamordnaren WEBTID");
+      RegistryKey CompKey = Registry.CurrentConfig.CreateSubKey(@"Software\BriviRa WEBTID");
 
       string[] strCompanys = CompKey.GetSubKeyNames();
       foreach (string str in strCompanys)
@@ -108,10 +108,10 @@ namespace GARLATOR
         if (strCompany.Length > 0)
           strCompany = @"\" + strCompany;
 
-        return @"Software\BYGGsamordnaren WEBTID" + strCompany;
+        return @"Software\BriviRa WEBTID" + strCompany;
       } else if (UseCompanyReg() && strCompany.IsEmpty())
       {
-        return @"Software\BYGGsamordnaren WEBTID";
+        return @"Software\BriviRa WEBTID";
 
       } else // For fallback.
       {
@@ -369,7 +369,7 @@ namespace GARLATOR
 
         if (ConnectionStringWEBTID.UseCompanyReg())
         {
-          string strKey = @"Software\BYGGsamordnaren WEBTID";
+          string strKey = @"Software\BriviRa WEBTID";
 
           if (company.IsNotEmpty())
             company = @"\" + company;
@@ -396,7 +396,7 @@ namespace GARLATOR
 
         if (ConnectionStringWEBTID.UseCompanyReg())
         {
-          string strKey = @"Software\BYGGsamordnaren WEBTID";
+          string strKey = @"Software\BriviRa WEBTID";
 
           if (company.IsNotEmpty())
             company = @"\" + company;
@@ -424,7 +424,7 @@ namespace GARLATOR
       BaseForm.GetCompany(out strCompany);
       if (ConnectionStringWEBTID.UseCompanyReg())
       {
-        string strKey = @"Software\BYGGsamordnaren WEBTID";
+        string strKey = @"Software\BriviRa WEBTID";
 
         if (strCompany.IsNotEmpty())
           strCompany = @"\" + strCompany;
@@ -515,14 +515,14 @@ namespace GARLATOR
     {
       try
       {
-        string keyStr = @"Software\BYGGsamordnaren WEBTID\";
+        string keyStr = @"Software\BriviRa WEBTID\";
         RegistryKey rkey = Registry.CurrentConfig.CreateSubKey(keyStr);
 
         rkey.SetValue("Company", bCompany ? "1" : "0");
 
         if (bCompany && strCompany.IsNotEmpty())
         {
-          keyStr = @"Software\BYGGsamordnaren WEBTID\" + strCompany;
+          keyStr = @"Software\BriviRa WEBTID\" + strCompany;
 
           rkey = Registry.CurrentConfig.CreateSubKey(keyStr);
         }

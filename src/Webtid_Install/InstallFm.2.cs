@@ -46,7 +46,7 @@ namespace Webtid_Install
                 // 2011-server == 2008R2
                 if (strVersion.Contains("Server 2011"))
                 {
-                    strProductVer = "Server 2008";
+                    strProductVer = "Server 2011";
                 }
                 if (strVersion.Contains("Server 2008"))
                 {

@@ -245,8 +245,8 @@ namespace Webtid_Install
                             MessageBox.Show(msgHTTPS, "WEBTID - HTTPS");
                             // Both files are opened and the second message box blocks, so the run
                             // waits until the user has finished editing.
-                            System.Diagnostics.Process.Start("notepad.exe", "'" + strSitePath + @"\web.config" + "'");
-                            System.Diagnostics.Process.Start("notepad.exe", "'" + strConfigBackUp + "'");
+                            System.Diagnostics.Process.Start("notepad.exe", "\"" + strSitePath + @"\web.config" + "\"");
+                            System.Diagnostics.Process.Start("notepad.exe", "\"" + strConfigBackUp + "\"");
                             MessageBox.Show("När du är klar med:\r\n"
                                         + "\r\n"
                                         + "1. Kopiera allt som står mellan\r\n"
