@@ -39,6 +39,23 @@ namespace Webtid_Install.Tests
             GARLATOR.BaseForm.Company = "";
         }
 
+        /// <summary>A WEBTID site as an earlier install left it: pool, site on port 8080 and an older WEBTID in wwwroot\WEBTID.</summary>
+        public static string AddWebtidSite(string strMinor = "20")
+        {
+            string path = Path.Combine(WwwRoot, "WEBTID");
+            Directory.CreateDirectory(path);
+            File.WriteAllText(Path.Combine(path, "Settings_garlator_321_1.aspx"), "");
+            File.Copy(Path.Combine(Stubs, "www", "site", "web.config"), Path.Combine(path, "web.config"), true);
+            File.WriteAllText(Path.Combine(path, "webtid_curver.txt"), "major_version=3\nminor_version=" + strMinor + "\nrevision=a\nstatus=\n");
+            using (Microsoft.Web.Administration.ServerManager sm = new Microsoft.Web.Administration.ServerManager())
+            {
+                sm.ApplicationPools.Add("WEBTID").ManagedRuntimeVersion = "v4.0";
+                sm.Sites.Add("WEBTID", "http", "*:8080:", path).Applications[0].ApplicationPoolName = "WEBTID";
+                sm.CommitChanges();
+            }
+            return path;
+        }
+
         public static string Log(string name)
         {
             string path = Path.Combine(Folder, name);
