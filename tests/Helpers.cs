@@ -102,6 +102,12 @@ namespace Webtid_Install.Tests
 
         public string Text { get { return string.Join("\n", Rows); } }
 
+        /// <summary>Asserts that the result list holds this row, showing the whole list when not.</summary>
+        public void Has(string row)
+        {
+            Assert.True(Rows.Contains(row), row + "\n--- listan ---\n" + Text);
+        }
+
         public void Dispose()
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { f.Close(); f.Dispose(); }
@@ -110,7 +116,7 @@ namespace Webtid_Install.Tests
 
     /// <summary>
     /// Answers the dialogs and message boxes a job opens: each answer in turn goes to the next
-    /// form that opens; one that finds no answer left is cancelled. Returns the caption and text of each.
+    /// form that opens (a download closes by itself); one that finds no answer left is cancelled. Returns the caption and text of each.
     /// </summary>
     static class Dialogs
     {
@@ -126,6 +132,7 @@ namespace Webtid_Install.Tests
                 if (f == null) return;
                 known.Add(f);
                 seen.Add(f.Text + ": " + MessageText(f));
+                if (f is DownloadFm) return; // closes itself when the download is done
                 if (next < answers.Length) answers[next++](f);
                 else Click("Cancel", "No", "OK")(f);
             };

@@ -21,9 +21,9 @@ namespace Webtid_Install.Tests
             {
                 var seen = Dialogs.Answer(() => w.Call("btnCheckIIS_Click"));
                 Assert.Empty(seen);
-                Assert.Contains("InternetInformationServer (IIS) |  | OK", w.Rows);
-                Assert.Contains("(IIS) ASP.NET 4.0 |  | OK", w.Rows);
-                Assert.Contains("Kontroll av IIS. | Klar! | OK", w.Rows);
+                w.Has("InternetInformationServer (IIS) |  | OK");
+                w.Has("(IIS) ASP.NET 4.0 |  | OK");
+                w.Has("Kontroll av IIS. | Klar! | OK");
             }
         }
 
@@ -34,10 +34,10 @@ namespace Webtid_Install.Tests
             using (Window w = new Window())
             {
                 var seen = Dialogs.Answer(() => w.Call("buttonControlWEBTIDSite_Click"), Dialogs.Click("OK"));
-                Assert.Contains("HTTPS/SSL | Ej aktiverat i IIS:en. | DEBUG", w.Rows);
-                Assert.Contains("Handler mappings | svc-Integrated-4.0 saknas eller är felaktigt uppsatt på site:n 'WEBTID' | ERROR", w.Rows);
-                Assert.Contains("Programpool::ManagedPipelineMode | Integrated mode. | OK", w.Rows);
-                Assert.Contains("Programpool::Status | Startad | OK", w.Rows);
+                w.Has("HTTPS/SSL | Ej aktiverat i IIS:en. | DEBUG");
+                w.Has("Handler mappings | svc-Integrated-4.0 saknas eller är felaktigt uppsatt på site:n 'WEBTID' | ERROR");
+                w.Has("Programpool::ManagedPipelineMode | Integrated mode. | OK");
+                w.Has("Programpool::Status | Startad | OK");
                 // Mono has no Windows ACLs: the check stops at the folder rights of the site.
                 Assert.Equal("Kontroll av WEBTID Site. | Misslyckades! | ERROR", w.Rows.Last());
                 Assert.Contains("(FileFunc.GetFileSecurityStatus)", string.Join("", seen));
@@ -50,10 +50,10 @@ namespace Webtid_Install.Tests
             using (Window w = new Window())
             {
                 w.Call("fixaApplicationHostconfigToolStripMenuItem_Click");
-                Assert.Contains("applicationHost.config | Uppdaterades. Omstart av datorn kan behövas. | ", w.Rows);
+                w.Has("applicationHost.config | Uppdaterades. Omstart av datorn kan behövas. | ");
                 Assert.Equal("managedHandler,runtimeVersionv2.0", (string)AppHost.Descendants("add").Single(a => (string)a.Attribute("name") == "ServiceModel").Attribute("preCondition"));
                 w.Call("fixaApplicationHostconfigToolStripMenuItem_Click");
-                Assert.Contains("applicationHost.config | Kontrollerad OK | OK", w.Rows);
+                w.Has("applicationHost.config | Kontrollerad OK | OK");
             }
         }
 
@@ -77,7 +77,7 @@ namespace Webtid_Install.Tests
             using (Window w = new Window())
             {
                 w.Call("toolStripMenuItemRegisterMimetypes_Click");
-                Assert.Contains("MIME Typer är tillagda. | .msg | ", w.Rows);
+                w.Has("MIME Typer är tillagda. | .msg | ");
                 XElement mime = XDocument.Load(Path.Combine(path, "web.config")).Descendants("mimeMap").Single();
                 Assert.Equal("application/vnd.ms-outlook", (string)mime.Attribute("mimeType"));
                 Assert.Equal(1, w.Call("RegisterMimeTypes"));
@@ -96,7 +96,7 @@ namespace Webtid_Install.Tests
                     lb.SelectedIndex = 1;
                     Dialogs.Click("OK")(f);
                 });
-                Assert.Contains("Radering av site | WEBTID | OK", w.Rows);
+                w.Has("Radering av site | WEBTID | OK");
                 Assert.Equal(new[] { "Default Web Site" }, new ServerManager().Sites.Select(s => s.Name));
             }
         }
@@ -112,7 +112,7 @@ namespace Webtid_Install.Tests
                     Dialogs.All(f).First(c => c.Name == "tbHost").Text = "webtid.example";
                     Dialogs.Fill("tbPort", "8090", "OK")(f);
                 });
-                Assert.Contains("Bindning redigerad till: | http  *:8090:webtid.example | OK", w.Rows);
+                w.Has("Bindning redigerad till: | http  *:8090:webtid.example | OK");
                 Assert.Equal("*:8090:webtid.example", new ServerManager().Sites["WEBTID"].Bindings[0].BindingInformation);
             }
         }
@@ -128,7 +128,7 @@ namespace Webtid_Install.Tests
             using (Window w = new Window())
             {
                 w.Call("kontrolleraJusteraBindningarToolStripMenuItem_Click");
-                Assert.Contains("Felaktig bidning | WEBTID, net.tcp 808:* -> Raderas !! | OK", w.Rows);
+                w.Has("Felaktig bidning | WEBTID, net.tcp 808:* -> Raderas !! | OK");
                 Assert.Equal(new[] { "http" }, new ServerManager().Sites["WEBTID"].Bindings.Select(b => b.Protocol));
             }
         }
@@ -154,7 +154,7 @@ namespace Webtid_Install.Tests
             using (Window w = new Window())
             {
                 w.Call("aktiveraWCFToolStripMenuItem_Click");
-                Assert.Contains("Installing: | HTTP Modules | ", w.Rows);
+                w.Has("Installing: | HTTP Modules | ");
                 Assert.Equal("wcf-registered", Host.Log("wcf.log").Trim());
             }
         }
@@ -166,7 +166,7 @@ namespace Webtid_Install.Tests
             using (Window w = new Window())
             {
                 w.Call("webAPIIWebconfigToolStripMenuItem_Click");
-                Assert.Contains("web.config | Justerad för att stödja Web API. | OK", w.Rows);
+                w.Has("web.config | Justerad för att stödja Web API. | OK");
                 XDocument config = XDocument.Load(Path.Combine(path, "web.config"));
                 Assert.Equal("TransferRequestHandler", ((string)config.Descendants("add").Single().Attribute("type")).Split('.').Last());
                 Assert.Equal(3, config.Descendants("remove").Count());
@@ -186,7 +186,7 @@ namespace Webtid_Install.Tests
                 Assert.True(new ServerManager().ApplicationPools["WEBTID"].Enable32BitAppOnWin64);
                 Dialogs.Answer(() => w.Call("körWEBtidI32bitarsApplicationPoolToolStripMenuItem_Click"), Dialogs.Click("Yes"));
                 Assert.False(new ServerManager().ApplicationPools["WEBTID"].Enable32BitAppOnWin64);
-                Assert.Contains("Ställ om WEBTID-pool til 64-bit | Klar | OK", w.Rows);
+                w.Has("Ställ om WEBTID-pool til 64-bit | Klar | OK");
             }
         }
     }

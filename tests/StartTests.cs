@@ -14,10 +14,10 @@ namespace Webtid_Install.Tests
         {
             using (Window w = new Window())
             {
-                Assert.Contains(".NET Version | 4.8 (4.8.03761) | OK", w.Rows);
-                Assert.Contains("IIS version | 10.0 | ", w.Rows);
-                Assert.Contains("OS Base version | Windows Server 2019 | ", w.Rows);
-                Assert.Contains("Site 1 (1) | Default Web Site, http *:80:, Pool: DefaultAppPool | ", w.Rows);
+                w.Has(".NET Version | 4.8 (4.8.03761) | OK");
+                w.Has("IIS version | 10.0 | ");
+                w.Has("OS Base version | Windows Server 2019 | ");
+                w.Has("Site 1 (1) | Default Web Site, http *:80:, Pool: DefaultAppPool | ");
                 Assert.True(w.Field<Button>("btnUnlock").Visible);
                 Assert.False(w.Field<Button>("btnInstallAll").Visible);
                 Assert.False(w.Field<ToolStripMenuItem>("avanceradeFunktionerToolStripMenuItem").Visible);
