@@ -133,8 +133,18 @@ namespace Webtid_Install.Tests
                 known.Add(f);
                 seen.Add(f.Text + ": " + MessageText(f));
                 if (f is DownloadFm) return; // closes itself when the download is done
-                if (next < answers.Length) answers[next++](f);
-                else Click("Cancel", "No", "OK")(f);
+                // Answered from the message loop, not inside the tick, so that a dialog the answer
+                // opens gets its own answer.
+                Action<Form> answer = next < answers.Length ? answers[next++] : Click("Cancel", "No", "OK");
+                f.BeginInvoke((Action)(() =>
+                {
+                    try { answer(f); }
+                    catch (Exception ex)
+                    {
+                        seen.Add("Svaret misslyckades: " + ex.Message);
+                        f.Close();
+                    }
+                }));
             };
             timer.Start();
             try { job(); }
@@ -156,7 +166,7 @@ namespace Webtid_Install.Tests
                 List<Button> buttons = All(f).OfType<Button>().ToList();
                 foreach (string text in texts)
                 {
-                    Button b = buttons.FirstOrDefault(x => x.Text.Replace("&", "") == text);
+                    Button b = buttons.FirstOrDefault(x => x.Text.Replace("&&", "\0").Replace("&", "").Replace("\0", "&") == text);
                     if (b != null) { b.PerformClick(); return; }
                 }
                 throw new InvalidOperationException("Ingen knapp " + string.Join("/", texts) + " i " + f.Text);
@@ -168,9 +178,20 @@ namespace Webtid_Install.Tests
         {
             return f =>
             {
-                All(f).First(c => c.Name == control).Text = text;
+                Find(f, control).Text = text;
                 Click(buttons)(f);
             };
+        }
+
+        /// <summary>Runs one of the dialog's own handlers, as its menu item or button would.</summary>
+        public static void Handler(Form f, string method)
+        {
+            f.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { f, EventArgs.Empty });
+        }
+
+        public static Control Find(Form f, string name)
+        {
+            return All(f).First(c => c.Name == name);
         }
 
         public static IEnumerable<Control> All(Control parent)

@@ -515,7 +515,7 @@ namespace GARLATOR
     {
       try
       {
-        string keyStr = @"Software\BriviRa WEBTID\";
+        string keyStr = @"Software\BriviRa WEBTID";
         RegistryKey rkey = Registry.CurrentConfig.CreateSubKey(keyStr);
 
         rkey.SetValue("Company", bCompany ? "1" : "0");
