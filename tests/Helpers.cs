@@ -108,9 +108,13 @@ namespace Webtid_Install.Tests
             Assert.True(Rows.Contains(row), row + "\n--- listan ---\n" + Text);
         }
 
+        /// <summary>Closes and disposes every form of the test here, so none is left to a finalizer.</summary>
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) { f.Close(); f.Dispose(); }
+            foreach (Form f in Application.OpenForms.Cast<Form>().Concat(Dialogs.Opened).Distinct().ToList()) { f.Close(); f.Dispose(); }
+            Dialogs.Opened.Clear();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 
@@ -120,17 +124,24 @@ namespace Webtid_Install.Tests
     /// </summary>
     static class Dialogs
     {
+        public static readonly List<Form> Opened = new List<Form>();
+        private static int s_depth = 0;
+
         public static List<string> Answer(Action job, params Action<Form>[] answers)
         {
+            // Only the innermost Answer (one called from within an answer) takes new forms.
+            int depth = ++s_depth;
             List<string> seen = new List<string>();
             HashSet<Form> known = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             int next = 0;
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && !known.Contains(o));
+                if (depth != s_depth) return;
+                Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.Visible && !known.Contains(o) && !Opened.Contains(o));
                 if (f == null) return;
                 known.Add(f);
+                Opened.Add(f);
                 seen.Add(f.Text + ": " + MessageText(f));
                 if (f is DownloadFm) return; // closes itself when the download is done
                 // Answered from the message loop, not inside the tick, so that a dialog the answer
@@ -148,7 +159,7 @@ namespace Webtid_Install.Tests
             };
             timer.Start();
             try { job(); }
-            finally { timer.Stop(); timer.Dispose(); }
+            finally { timer.Stop(); timer.Dispose(); s_depth--; }
             return seen;
         }
 
