@@ -36,6 +36,7 @@ namespace Webtid_Install.Tests
             foreach (string log in new[] { "dism-features.txt", "programs.log", "wcf.log", "dotnet-repair.log" })
                 File.Delete(Path.Combine(Folder, log));
             Registry.CurrentConfig.DeleteSubKeyTree("Software", false);
+            Registry.CurrentConfig.DeleteSubKeyTree("GARLATOR_WWW", false);
             GARLATOR.BaseForm.Company = "";
         }
 
@@ -191,6 +192,16 @@ namespace Webtid_Install.Tests
             {
                 Find(f, control).Text = text;
                 Click(buttons)(f);
+            };
+        }
+
+        /// <summary>Types a file name into an open or save file dialog and accepts it.</summary>
+        public static Action<Form> FileName(string path)
+        {
+            return f =>
+            {
+                All(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Click("Open", "Save")(f);
             };
         }
 

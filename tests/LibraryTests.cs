@@ -49,7 +49,7 @@ namespace Webtid_Install.Tests
             Assert.Equal(hm.Count - 1, hm.GetPos("StaticFile"));
             Assert.Equal("svc-Integrated-4.0", hm.GetName("*.svc", "System.ServiceModel.Activation.ServiceHttpHandlerFactory"));
             Assert.Equal("", hm.CheckScriptProcessorPaths());
-            Assert.Single(XDocument.Load(Host.AppHostConfig).Descendants("add").Where(a => (string)a.Attribute("name") == "svc-Integrated-4.0"));
+            Assert.Single(XDocument.Load(Host.AppHostConfig).Descendants("add"), a => (string)a.Attribute("name") == "svc-Integrated-4.0");
         }
 
         [Fact]
@@ -97,8 +97,7 @@ namespace Webtid_Install.Tests
         [Fact]
         public void RepairDotNet_RunsTheSetupCacheRepair()
         {
-            string output = IISInstall.RepairDotNet();
-            Assert.Contains("repair completed", output);
+            Assert.Equal("", IISInstall.RepairDotNet());
             Assert.Contains("/repair /x86 /x64 /ia64 /Client /norestart", Host.Log("dotnet-repair.log"));
         }
     }
