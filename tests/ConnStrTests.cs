@@ -98,7 +98,7 @@ namespace Webtid_Install.Tests
         }
 
         [Fact]
-        public void Menu_ShowsExamplesFillsTheFtpExampleAndCopiesToTheClipboard()
+        public void Menu_ExamplesFtpClipboardUrlsAndDataPath()
         {
             using (Window w = new Window())
             {
@@ -112,6 +112,12 @@ namespace Webtid_Install.Tests
                     Assert.Equal("ftp://XXX.XXX.XXX.XXX/", Dialogs.Find(f, "tbDataPath").Text);
                     Dialogs.Handler(f, "kopieraTillKlippbordetToolStripMenuItem_Click");
                     Assert.Contains("ftp://XXX.XXX.XXX.XXX/", Clipboard.GetText());
+                    Dialogs.Find(f, "tbIntern").Text = "webtid.lan";
+                    Dialogs.Handler(f, "tbIntern_Leave");
+                    Assert.Equal("http://webtid.lan/", Dialogs.Find(f, "tbIntern").Text);
+                    // Choosing the data folder stops at its rights: Mono has no Windows ACLs.
+                    var inner = Dialogs.Answer(() => Dialogs.Handler(f, "btnDataPath_Click"), Dialogs.Click("OK"), Dialogs.Click("Yes"), Dialogs.Click("OK"));
+                    Assert.StartsWith("Välj DataPath: Fel (ConnStrFm.btnDataPath_Click): (InstallFm.SetPathToByggData_Base)", inner.Last());
                     f.Close();
                 }, Dialogs.Click("Yes"));
             }
