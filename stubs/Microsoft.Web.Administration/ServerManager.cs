@@ -20,7 +20,7 @@ namespace Microsoft.Web.Administration
         private Configuration _appHost;
         private readonly Dictionary<string, Configuration> _webConfigs = new Dictionary<string, Configuration>(StringComparer.OrdinalIgnoreCase);
 
-        public static string ApplicationHostConfigPath
+        private static string ApplicationHostConfigPath
         {
             get
             {
@@ -163,14 +163,14 @@ namespace Microsoft.Web.Administration
     public class ConfigurationAttribute
     {
         private readonly ConfigurationElement _owner;
-        public string Name { get; private set; }
+        private readonly string _name;
 
-        internal ConfigurationAttribute(ConfigurationElement owner, string name) { _owner = owner; Name = name; }
+        internal ConfigurationAttribute(ConfigurationElement owner, string name) { _owner = owner; _name = name; }
 
         public object Value
         {
-            get { return _owner[Name]; }
-            set { _owner[Name] = value; }
+            get { return _owner[_name]; }
+            set { _owner[_name] = value; }
         }
     }
 
@@ -372,8 +372,6 @@ namespace Microsoft.Web.Administration
         internal Site(ServerManager manager, XElement element) { _manager = manager; Element = element; }
 
         public string Name { get { return (string)Element.Attribute("name") ?? ""; } }
-
-        public long Id { get { return (long?)Element.Attribute("id") ?? 0; } }
 
         public bool ServerAutoStart
         {
