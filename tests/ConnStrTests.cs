@@ -11,7 +11,7 @@ namespace Webtid_Install.Tests
     {
         public ConnStrTests() { Host.Reset(); }
 
-        const string Pg = "DRIVER={PostgreSQL Unicode};SERVER=127.0.0.1;PORT=5432;DATABASE=webtid;UID=webtid;PWD=webtid";
+        const string Pg = "DRIVER=PostgreSQL Unicode;SERVER=127.0.0.1;PORT=5432;DATABASE=webtid;UID=webtid;PWD=webtid";
         const string Acc32 = "DRIVER={Microsoft Access Driver (*.mdb)};DBQ=C:\\ByggData\\";
         const string Cc = @"HKEY_CURRENT_CONFIG\";
 
@@ -41,6 +41,9 @@ namespace Webtid_Install.Tests
                 Assert.Equal("0", Registry.GetValue(Cc + @"Software\BriviRa WEBTID", "Company", ""));
                 // Mono's OdbcConnection.GetSchema is missing: the URLs can't be written to GlobalReg.
                 Assert.Contains("(DBBase.WriteGlobalReg)", seen[1]);
+                // The site check's driver step for the saved string (the check itself stops earlier, at the ACL limit).
+                w.Call("CheckAndLogODBCDriver", GARLATOR.DBBase.GetConnectionDriver((string)Registry.GetValue(Cc + "GARLATOR_WWW", "ODBC", "")), false);
+                w.Has("Matchar drivrutin. | PostgreSQL Unicode 64 Bit | OK");
             }
         }
 

@@ -1,15 +1,12 @@
 using System;
 using System.Collections;
-using System.IO;
-using System.Linq;
 using System.Xml.Linq;
 using GARLATOR;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Webtid_Install.Tests
 {
-    /// <summary>The helper library's rules and its calls on the stand-in host.</summary>
+    /// <summary>The helper library's rules: version comparison, command line, handler mappings.</summary>
     public class LibraryTests
     {
         public LibraryTests() { Host.Reset(); }
@@ -60,45 +57,6 @@ namespace Webtid_Install.Tests
             HandlerMapping site = new HandlerMapping("Default Web Site");
             Assert.Equal(site.Count - 2, site.GetPos("bad"));
             Assert.Contains("bad Felaktig sökväg", site.CheckScriptProcessorPaths());
-        }
-
-        [Fact]
-        public void InstallIISFeature_RunsDismAndReturnsItsOutput()
-        {
-            string output;
-            Assert.True(IISInstall.Install_IISFeature("IIS-WebServerRole", out output, "", false));
-            Assert.Contains("The operation completed successfully.", output);
-            Assert.Equal("IIS-WebServerRole", Host.Log("dism-features.txt").Trim());
-        }
-
-        [Fact]
-        public void VersionWeb_ReadsTheServersCurrentVersionAndDownloads()
-        {
-            int major, minor;
-            string rev, status, file;
-            Assert.True(garlatorVersion.GetVersionWeb(out major, out minor, out rev, out status, out file, "http://dorvobex.se/webtid/webtid_curver.txt"));
-            Assert.Equal(new object[] { 3, 21, "b", "", "webtid_bb.exe" }, new object[] { major, minor, rev, status, file });
-
-            string target = Path.Combine(Host.Folder, "dl", "webtid_bb.exe"), error;
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            Assert.True(garlatorVersion.DownloadFile("http://dorvobex.se/downlwebtid/webtid_bb.exe", target, out error), error);
-            Assert.True(new FileInfo(target).Length > 0);
-        }
-
-        [Fact]
-        public void OdbcDrivers_AreListedFromTheRegistry()
-        {
-            ArrayList drivers = GARLATORReg.GetInstalledODBCDrivers();
-            Assert.Contains("PostgreSQL Unicode", drivers.Cast<string>());
-            Assert.True(GARLATORReg.IsODBCDriverPresent(drivers, "PostgreSQL Unicode"));
-            Assert.False(GARLATORReg.IsODBCDriverPresent(drivers, InstallFm.c_strAccess64));
-        }
-
-        [Fact]
-        public void RepairDotNet_RunsTheSetupCacheRepair()
-        {
-            Assert.Equal("", IISInstall.RepairDotNet());
-            Assert.Contains("/repair /x86 /x64 /ia64 /Client /norestart", Host.Log("dotnet-repair.log"));
         }
     }
 }

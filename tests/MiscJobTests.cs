@@ -60,7 +60,7 @@ namespace Webtid_Install.Tests
         [Fact]
         public void SystemSettings_StopsAtGlobalReg()
         {
-            GARLATOR.DBBase.SetODBCKey("DRIVER={PostgreSQL Unicode};SERVER=127.0.0.1;PORT=5432;DATABASE=webtid;UID=webtid;PWD=webtid", "");
+            GARLATOR.DBBase.SetODBCKey("DRIVER=PostgreSQL Unicode;SERVER=127.0.0.1;PORT=5432;DATABASE=webtid;UID=webtid;PWD=webtid", "");
             using (Window w = new Window())
             {
                 var seen = Dialogs.Answer(() => w.Call("btnSystemInställningar_Click"), Dialogs.Click("OK"));

@@ -11,7 +11,7 @@ using System.Xml.Linq;
 
 namespace Microsoft.Web.Administration
 {
-    public enum ObjectState { Starting, Started, Stopping, Stopped, Unknown }
+    public enum ObjectState { Started, Stopped }
 
     public enum ManagedPipelineMode { Integrated, Classic }
 
@@ -267,14 +267,6 @@ namespace Microsoft.Web.Administration
             if (value is TimeSpan) return ((TimeSpan)value).ToString("c", CultureInfo.InvariantCulture);
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
-
-        public override bool Equals(object obj)
-        {
-            ConfigurationElement other = obj as ConfigurationElement;
-            return other != null && other._element != null && ReferenceEquals(other._element, _element);
-        }
-
-        public override int GetHashCode() { return _element == null ? 0 : _element.GetHashCode(); }
     }
 
     public class ConfigurationSection : ConfigurationElement
@@ -296,8 +288,6 @@ namespace Microsoft.Web.Administration
         }
 
         public int Count { get { return Items(_owner.Element).Count; } }
-
-        public ConfigurationElement this[int index] { get { return new ConfigurationElement(Items(_owner.Element)[index], null); } }
 
         public int IndexOf(ConfigurationElement element) { return Items(_owner.Element).IndexOf(element.Element); }
 
@@ -405,6 +395,7 @@ namespace Microsoft.Web.Administration
 
         public ObjectState Stop() { return _manager.States["site:" + Name] = ObjectState.Stopped; }
 
+        /// <summary>Shown where the installer writes a site into its log (InstallFm.3.cs).</summary>
         public override string ToString() { return Name; }
     }
 
