@@ -29,6 +29,11 @@ namespace Webtid_Install.Tests
             {
                 var seen = Dialogs.Answer(() => w.Call("btnODBC_Reg_Click"), f =>
                 {
+                    // A company name typed, then company mode turned off again: no company is made.
+                    CheckBox perCompany = (CheckBox)Dialogs.Find(f, "cbCompany");
+                    perCompany.Checked = true;
+                    Dialogs.Find(f, "tbCompany").Text = "nytt";
+                    perCompany.Checked = false;
                     ((RadioButton)Dialogs.Find(f, "rbSql")).PerformClick();
                     Fill(f, Pg, Pg);
                     Dialogs.Find(f, "tbIntern").Text = "http://webtid.lan/";
@@ -39,6 +44,7 @@ namespace Webtid_Install.Tests
                 Assert.Equal(Pg, Registry.GetValue(Cc + "GARLATOR_WWW", "ODBC_RES", ""));
                 Assert.Equal("/tmp/data/", Registry.GetValue(Cc + "GARLATOR_WWW", "DATA_PATH", ""));
                 Assert.Equal("0", Registry.GetValue(Cc + @"Software\BriviRa WEBTID", "Company", ""));
+                Assert.Equal("", GARLATOR.BaseForm.Company);
                 // Mono's OdbcConnection.GetSchema is missing: the URLs can't be written to GlobalReg.
                 Assert.Contains("(DBBase.WriteGlobalReg)", seen[1]);
                 // The site check's driver step for the saved string (the check itself stops earlier, at the ACL limit).

@@ -33,7 +33,7 @@ namespace Webtid_Install.Tests
         {
             File.Copy(Path.Combine(Stubs, "windows", "system32", "inetsrv", "config", "applicationHost.config"), AppHostConfig, true);
             if (Directory.Exists(Path.Combine(WwwRoot, "WEBTID"))) Directory.Delete(Path.Combine(WwwRoot, "WEBTID"), true);
-            foreach (string log in new[] { "dism-features.txt", "programs.log", "wcf.log", "dotnet-repair.log" })
+            foreach (string log in new[] { "dism-features.txt", "programs.log", "wcf.log", "dotnet-repair.log", "www.log" })
                 File.Delete(Path.Combine(Folder, log));
             Registry.CurrentConfig.DeleteSubKeyTree("Software", false);
             Registry.CurrentConfig.DeleteSubKeyTree("GARLATOR_WWW", false);
@@ -56,6 +56,9 @@ namespace Webtid_Install.Tests
             }
             return path;
         }
+
+        /// <summary>The download server's requests that came in over plain HTTP (port 80).</summary>
+        public static string[] PlainHttp { get { return Log("www.log").Split('\n').Where(l => l.StartsWith("80 ")).ToArray(); } }
 
         public static string Log(string name)
         {

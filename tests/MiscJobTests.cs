@@ -34,10 +34,12 @@ namespace Webtid_Install.Tests
             using (Window w = new Window())
             {
                 // Mono can't open a URL with Process.Start: both jobs stop there.
-                Assert.Throws<Win32Exception>(() => Dialogs.Answer(() => w.Call("btnTestWeb_Click"), Dialogs.Click("OK")));
+                var seen = Dialogs.Answer(() => w.Call("btnTestWeb_Click"), Dialogs.Click("OK"), Dialogs.Click("OK"));
                 w.Has("URL | http://localhost:8080/ | ");
-                Assert.Throws<Win32Exception>(() => w.Call("btnDiagnos_Click"));
+                Assert.StartsWith("Surfa till WEBTID: Fel (SurfToSite)", seen.Last());
+                seen = Dialogs.Answer(() => w.Call("btnDiagnos_Click"), Dialogs.Click("OK"));
                 w.Has("URL | http://localhost:8080/Diagnostics.aspx | ");
+                Assert.StartsWith("Surfa till WEBTID: Fel (SurfToSite)", seen.Single());
                 Assert.Throws<Win32Exception>(() => w.Call("laddaHemNETToolStripMenuItem_Click"));
             }
         }
@@ -94,6 +96,7 @@ namespace Webtid_Install.Tests
             {
                 Dialogs.Answer(() => w.Call("laddaHemNET48FrånGaldariaToolStripMenuItem_Click"), Dialogs.FileName(target));
                 Assert.StartsWith("Stand-in for the .NET Framework 4.8", File.ReadAllText(target));
+                Assert.Empty(Host.PlainHttp);
             }
         }
 

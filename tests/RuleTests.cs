@@ -36,7 +36,7 @@ namespace Webtid_Install.Tests
         }
 
         [Fact]
-        public void WebApi_RebuildsAWebServerSectionWithoutHandlersAndKeepsAnExistingRuntime()
+        public void WebApi_AddsHandlersToAWebServerSectionAndKeepsItsSettingsAndAnExistingRuntime()
         {
             string path = Host.AddWebtidSite();
             string config = Path.Combine(path, "web.config");
@@ -45,7 +45,7 @@ namespace Webtid_Install.Tests
             {
                 w.Call("webAPIIWebconfigToolStripMenuItem_Click");
                 XDocument doc = XDocument.Load(config);
-                Assert.Equal(new[] { "staticContent", "handlers" }, doc.Root.Element("system.webServer").Elements().Select(e => e.Name.LocalName));
+                Assert.Equal(new[] { "defaultDocument", "staticContent", "handlers" }, doc.Root.Element("system.webServer").Elements().Select(e => e.Name.LocalName));
                 Assert.Equal(new[] { "gcServer" }, doc.Root.Element("runtime").Elements().Select(e => e.Name.LocalName));
                 Assert.Equal("system.webServer", doc.Root.Elements().Last().Name.LocalName);
             }

@@ -27,6 +27,9 @@ namespace Webtid_Install.Tests
             Assert.True(ok, console.ToString());
             Assert.Contains("minor_version=21", File.ReadAllText(Path.Combine(path, "webtid_curver.txt")));
             Assert.Contains("WEBTID Uppdatering : Klar!", console.ToString());
+            // The version file and the package come over HTTPS.
+            Assert.Contains("443 dorvobex.se \"GET /downlwebtid/webtid_bb.exe", Host.Log("www.log"));
+            Assert.Empty(Host.PlainHttp);
         }
     }
 }

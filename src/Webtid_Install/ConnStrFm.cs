@@ -460,9 +460,11 @@ namespace Webtid_Install
 
 						if ( !ValidateFields( out bDb ) )
 						{
-							// If validation fails, the combo goes back to the previous company
-							// without raising this handler again, so the unsaved edits stay on
-							// screen.
+							// If validation fails, the combo and the current company go back to
+							// the previous company without raising this handler again, so the
+							// unsaved edits stay on screen.
+							GARLATOR.BaseForm.Company		= strCompany;
+							GARLATOR.BaseForm.CompanyTxt	= strCompanyTxt;
 							SetCmbCompanySelVal( strCompany, strCompanyTxt );
 							return;
 						}
@@ -708,9 +710,9 @@ ftp:
 			try
 			{
 				string strCompany	= tbCompany.Text.Trim();
-				// Saving under a typed name that is not yet in the combo adds it as a new company
-				// first, with the handler detached so no switch happens.
-				if ( bCheckUnique && CheckIfUnique( strCompany ) )
+				// In company mode, saving under a typed name that is not yet in the combo adds it
+				// as a new company first, with the handler detached so no switch happens.
+				if ( bCheckUnique && cbCompany.Checked && CheckIfUnique( strCompany ) )
 				{
 					cmbCompany.SelectedIndexChanged	-= cmbCompany_SelectedIndexChanged;
 					AddNewCompany( strCompany );

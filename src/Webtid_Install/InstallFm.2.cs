@@ -297,9 +297,9 @@ namespace Webtid_Install
 
 				foreach (ApplicationPool appPool in serverManager.ApplicationPools)
 				{
-					if (string.Compare(appPool.Name, _strWebtidPool, true) == 0)
+					if (string.Compare(appPool.Name, strPool, true) == 0)
 						{
-						InsertLogItem("Pool detekterad.", LI.OK, _strWebtidPool);
+						if (bLogOK) InsertLogItem("Pool detekterad.", LI.OK, strPool);
 						return appPool;
 						}
 				}
@@ -326,11 +326,11 @@ namespace Webtid_Install
 			if (bSilent)
 				{
 				string	strErr;
-				garlatorVersion.DownloadFile("http://dorvobex.se/downlwebtid/" + strWEBTID_EXE, strTargetPath, out strErr);
+				garlatorVersion.DownloadFile("https://dorvobex.se/downlwebtid/" + strWEBTID_EXE, strTargetPath, out strErr);
 				}
 			else
 				{
-				DownloadFm	dlfm = new DownloadFm("http://dorvobex.se/downlwebtid/" + strWEBTID_EXE, strTargetPath, "Laddar hem " + strWEBTID_EXE);
+				DownloadFm	dlfm = new DownloadFm("https://dorvobex.se/downlwebtid/" + strWEBTID_EXE, strTargetPath, "Laddar hem " + strWEBTID_EXE);
 				if (dlfm.ShowDialog() != DialogResult.OK)
 					{
 					InsertLogItem("Ladda hem " + strWEBTID_EXE, LI.Error, 	dlfm._strError);
@@ -377,7 +377,7 @@ namespace Webtid_Install
 			int nWVerMinor;
 			string strWVerBuild;
 			string strWVerRev;
-			if (!garlatorVersion.GetVersionWeb(out nWVerMajor, out nWVerMinor, out strWVerBuild, out strWVerRev, out string strWVerBeta, "http://dorvobex.se/webtid/webtid_curver.txt"))
+			if (!garlatorVersion.GetVersionWeb(out nWVerMajor, out nWVerMinor, out strWVerBuild, out strWVerRev, out string strWVerBeta, "https://dorvobex.se/webtid/webtid_curver.txt"))
 				{
 				return false; // unable to access internet
 				}
@@ -481,7 +481,7 @@ namespace Webtid_Install
 		{
 			try // give user rights
 				{
-				FileFunc.SetFileSystemAccessRights(strWEBTIDPath, "IUSR",		FileSystemRights.FullControl, AccessControlType.Allow);
+				FileFunc.SetFileSystemAccessRights(strWEBTIDPath, "IUSR",		FileSystemRights.ReadAndExecute, AccessControlType.Allow);
 				FileFunc.SetFileSystemAccessRights(strWEBTIDPath, "IIS_IUSRS",	FileSystemRights.FullControl, AccessControlType.Allow);
 
 				if (InsertLogItem != null) InsertLogItem("Sätta filrättigheter.", LI.OK, "IUSR & IIS_IUSR för: " + strWEBTIDPath);

@@ -78,7 +78,7 @@ namespace Webtid_Install
 				Cursor.Current = Cursors.WaitCursor;
 
 				DirectoryInfo info = null;
-				// A failure here is only logged; later steps still run against the path.
+				// ScrLogAndException logs the failure and throws, so the install stops here.
 				try { info = Directory.CreateDirectory(strPathWWWRoot); } catch(Exception e1) { ScrLogAndException("Skapa katalog.", strPathWWWRoot, e1.Message); }
 
 				SetRightsWEBTID(strPathWWWRoot, WEBTID_EXE, new InsertLogItem_d(InsertLogItem), new ScrLogAndException_d(ScrLogAndException));
@@ -265,8 +265,8 @@ namespace Webtid_Install
                 }
 
 				bool bOK = true;
-				// siteWebtid can still be null here if the site creation above threw, since that
-				// catch only logs; the outer catch then reports the failure.
+				// siteWebtid is set here: a failed site creation above throws through
+				// ScrLogAndException and never reaches this check.
 				if (siteWebtid.State != Microsoft.Web.Administration.ObjectState.Started)
 				{
 					InsertLogItem("Kontrollerar Site status.", LI.Error, "" + siteWebtid + " : Ej startad!");
@@ -292,8 +292,8 @@ namespace Webtid_Install
 				ScrLogAndException("Installationen misslyckades!", e2.Message, e2.Message);
 			}
 			finally { Cursor.Current = cursor; }
-			// This is also reached after the outer catch logs an exception, so the method returns
-			// true and the log says finished even when a step failed.
+			// Not reached after an exception: the outer catch's ScrLogAndException throws it on
+			// to the caller.
 			InsertLogItem("WEBTID Installation", LI.OK, "Klar!");
 			RefreshReportList();
 			return true;
@@ -491,7 +491,7 @@ namespace Webtid_Install
 			{
 				ScrLogAndException("FindSite", e2.Message, e2.Message);
 			}
-            // Also returns true after an exception has been logged, with siteWebtid possibly null.
+            // An exception never returns here: ScrLogAndException logs it and throws it on.
             return true;
         }
 

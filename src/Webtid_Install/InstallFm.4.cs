@@ -283,8 +283,8 @@ namespace Webtid_Install
             }
             catch (Exception ex)
             {
-                // The exception is reported, but execution goes on to the "Klar!" log line and a
-                // true return.
+                // ScrLogAndException logs the exception and throws it on, so the "Klar!" line and
+                // the true return are not reached.
                 ScrLogAndException("Uppdateringen misslyckades!", ex.Message, ex.Message);
             }
             finally
@@ -527,14 +527,12 @@ namespace Webtid_Install
                 // <system.webServer>
                 XmlNode xnSystemWebServer = doc.SelectSingleNode("configuration//system.webServer");
                 XmlNode xnHandlers = doc.SelectSingleNode("configuration//system.webServer//handlers");
-                // If <handlers> is missing, an existing <system.webServer> is emptied and rebuilt.
-                // That drops any other settings it held.
+                // If <handlers> is missing, it is added to <system.webServer> (created when
+                // missing), and the settings already there stay.
                 if (xnHandlers == null)
                 {
                     if (xnSystemWebServer == null)
                         xnSystemWebServer = doc.CreateNode(XmlNodeType.Element, "system.webServer", "");
-                    else
-                        xnSystemWebServer.RemoveAll();
                     XmlNode xnStaticContent = doc.CreateNode(XmlNodeType.Element, "staticContent", "");
                     //////<handlers>
                     //////    <remove name="ExtensionlessUrlHandler-Integrated-4.0" />
@@ -567,7 +565,8 @@ namespace Webtid_Install
                     xnHandlers.AppendChild(xnRemove_TRACEVerbHandler);
                     xnHandlers.AppendChild(xnAdd_ExtensionlessHandlerIntegrated40);
 
-                    xnSystemWebServer.AppendChild(xnStaticContent);
+                    if (xnSystemWebServer.SelectSingleNode("staticContent") == null)
+                        xnSystemWebServer.AppendChild(xnStaticContent);
                     xnSystemWebServer.AppendChild(xnHandlers);
                     // Appending an existing <system.webServer> again moves it to the end of
                     // <configuration>. A new one is attached here.
@@ -647,7 +646,7 @@ namespace Webtid_Install
                     var loc = config.GetLocationPaths();
                     // The location path is the site name plus the application path. For a root
                     // application "/" this gives, for example, "Default Web Site/".
-                    Microsoft.Web.Administration.ConfigurationSection fineTuning = config.GetSection("system.webServer/security/access", site.Name + "/" + site.Applications[0].Path);
+                    Microsoft.Web.Administration.ConfigurationSection fineTuning = config.GetSection("system.webServer/security/access", site.Name + site.Applications[0].Path);
                     bResult = ((int)fineTuning["sslFlags"] > 0);
                 }
             }

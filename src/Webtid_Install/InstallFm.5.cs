@@ -79,21 +79,28 @@ namespace Webtid_Install
 
         private void SurfToSite(bool bMsg, string strSubPage = "")
         {
-            if (!FindSite(out _siteWebtid, InsertLogItem, ScrLogAndException, ""))
-                return;
+            try
+            {
+                if (!FindSite(out _siteWebtid, InsertLogItem, ScrLogAndException, ""))
+                    return;
 
-            // 20141104 Ändra från Port till Bindning
-            Bindning bindEx = new Bindning(_siteWebtid.Bindings[0].BindingInformation);
-            string strHost = GARLATOR.StringExt.IsNotEmpty(bindEx.Host) ? bindEx.Host : "localhost";
-            // Only the first binding is used to build the URL. If the site has no bindings, this
-            // indexing throws, and SurfToSite has no catch of its own.
-            string str = _siteWebtid.Bindings[0].Protocol + "://" + strHost + ":" + bindEx.Port + "/" + strSubPage;
+                // 20141104 Ändra från Port till Bindning
+                Bindning bindEx = new Bindning(_siteWebtid.Bindings[0].BindingInformation);
+                string strHost = GARLATOR.StringExt.IsNotEmpty(bindEx.Host) ? bindEx.Host : "localhost";
+                // Only the first binding is used to build the URL. If the site has no bindings, this
+                // indexing throws, and the catch below shows the error.
+                string str = _siteWebtid.Bindings[0].Protocol + "://" + strHost + ":" + bindEx.Port + "/" + strSubPage;
 
-            InsertLogItem("URL", LI.None, str);
-            if (bMsg)
-                MessageBox.Show("Nu kommer din default internet browser att navigera till WEBTID.\n\nOm du får en felkod i browsern,\r\nså klicka på knappen [ Instruktioner ]\n(i detta programmet) och läs vidare om Felkoder.", "Surfa till WEBTID", MessageBoxButtons.OK, MessageBoxIcon.Information);
-            // Process.Start on a URL opens it in the default browser through the shell.
-            Process.Start(str);
+                InsertLogItem("URL", LI.None, str);
+                if (bMsg)
+                    MessageBox.Show("Nu kommer din default internet browser att navigera till WEBTID.\n\nOm du får en felkod i browsern,\r\nså klicka på knappen [ Instruktioner ]\n(i detta programmet) och läs vidare om Felkoder.", "Surfa till WEBTID", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                // Process.Start on a URL opens it in the default browser through the shell.
+                Process.Start(str);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Fel (SurfToSite): " + ex.Message, "Surfa till WEBTID", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         private void btnTestWeb_Click(object sender, EventArgs e)

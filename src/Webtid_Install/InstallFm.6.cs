@@ -60,16 +60,18 @@ namespace Webtid_Install {
         }
         private void laddaHemNET48FrånGaldariaToolStripMenuItem_Click(object sender, EventArgs e) {
             try {
-                SaveFileDialog dlg = new SaveFileDialog();
-                dlg.Title = "Ladda hem .NET 4.8 från Dorvobexs FTP";
-                dlg.FileName = "ndp48-x86-x64-allos-enu.exe";
-                dlg.OverwritePrompt = true;
-                if (dlg.ShowDialog() != DialogResult.OK) return;
-                DownloadFm f = new DownloadFm("http://dorvobex.se/downloads/dotNET/ndp48-x86-x64-allos-enu.exe", dlg.FileName, "Laddar hem .NET 4.8");
-                DialogResult result = f.ShowDialog();
-                if (result != DialogResult.OK) {
-                    InsertLogItem("Nerladdning av .NET 4.8 avbruten", LI.Error, f._strError);
-                    return;
+                using (SaveFileDialog dlg = new SaveFileDialog()) {
+                    dlg.Title = "Ladda hem .NET 4.8 från Dorvobexs FTP";
+                    dlg.FileName = "ndp48-x86-x64-allos-enu.exe";
+                    dlg.OverwritePrompt = true;
+                    if (dlg.ShowDialog() != DialogResult.OK) return;
+                    using (DownloadFm f = new DownloadFm("https://dorvobex.se/downloads/dotNET/ndp48-x86-x64-allos-enu.exe", dlg.FileName, "Laddar hem .NET 4.8")) {
+                        DialogResult result = f.ShowDialog();
+                        if (result != DialogResult.OK) {
+                            InsertLogItem("Nerladdning av .NET 4.8 avbruten", LI.Error, f._strError);
+                            return;
+                        }
+                    }
                 }
             } catch (Exception ex) {
                 MessageBox.Show("".bra(2) + ex.Message, "Ladda hem .NET 4.8", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -129,7 +129,7 @@ namespace Webtid_Install
 
         //---------------
         // Kontrollera behörighet på sökvägen (IIS-poolen).
-        if (!ChkFolderRights(strPathWebtid, "IUSR", System.Security.AccessControl.FileSystemRights.FullControl, "Användare",bLogOK)) return false;
+        if (!ChkFolderRights(strPathWebtid, "IUSR", System.Security.AccessControl.FileSystemRights.ReadAndExecute | System.Security.AccessControl.FileSystemRights.Synchronize, "Användare",bLogOK)) return false;
         if (!ChkFolderRights(strPathWebtid, "IIS_IUSRS", System.Security.AccessControl.FileSystemRights.FullControl, "Gruppen", bLogOK)) return false;
         //---------------
 

@@ -132,6 +132,7 @@ namespace Webtid_Install
                 {
                     if (_iisPool.Enable32BitAppOnWin64) UpdateMenuItem32_64(64);
                 }
+                iisManager.Dispose();
 
                 string strConn;
                 ViewAllSites(true, out strConn);

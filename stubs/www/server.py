@@ -4,6 +4,7 @@
 Serves this folder on port 80 and, with the host folder's certificate, on 443 of 127.0.0.1.
 At start it builds downlwebtid/webtid_bb.exe and webtid_pre.exe, zip archives of site/ (a small
 stand-in WEBTID site) carrying the released and the pre-release version, into the host folder.
+Each request is logged to HOST_DIR/www.log, beginning with the port it came in on.
 Usage: server.py WWW_DIR HOST_DIR
 """
 import http.server, io, os, ssl, sys, threading, zipfile
@@ -40,7 +41,7 @@ class Handler(http.server.SimpleHTTPRequestHandler):
 
     def log_message(self, fmt, *args):
         with open(os.path.join(HOST, 'www.log'), 'a') as log:
-            log.write('%s %s\n' % (self.headers.get('Host', ''), fmt % args))
+            log.write('%s %s %s\n' % (self.server.server_address[1], self.headers.get('Host', ''), fmt % args))
 
 def serve(port, tls):
     server = http.server.ThreadingHTTPServer(('127.0.0.1', port), lambda *a: Handler(*a, directory=WWW))
