@@ -310,7 +310,7 @@ class GARLATORReg
         RegistryKey regK = Registry.CurrentUser.OpenSubKey(strKey);
         if (regK != null && regK.GetValue(strVal, strDefault) != null)
         {
-            strRet = regK.GetValue(strVal).GetSafeString();
+            strRet = regK.GetValue(strVal, strDefault).GetSafeString();
             return true;
         }
         else

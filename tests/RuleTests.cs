@@ -36,6 +36,20 @@ namespace Webtid_Install.Tests
         }
 
         [Fact]
+        public void Registry_AMissingValueGivesTheDefaultAndAMissingKeyNoSubkeys()
+        {
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WebtidTest").SetValue("Finns", "x");
+            try
+            {
+                string val;
+                Assert.True(GARLATORReg.GetCurrUserVal(@"Software\WebtidTest", "Saknas", out val, "standard"));
+                Assert.Equal("standard", val);
+                Assert.Empty(GARLATORReg.GetRegistrySubKeys(Microsoft.Win32.Registry.CurrentUser, @"Software\WebtidTest\Saknas"));
+            }
+            finally { Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\WebtidTest", false); }
+        }
+
+        [Fact]
         public void WebApi_AddsHandlersToAWebServerSectionAndKeepsItsSettingsAndAnExistingRuntime()
         {
             string path = Host.AddWebtidSite();

@@ -258,14 +258,14 @@ namespace GARLATOR
                     if (versionKeyName.StartsWith("v"))
                     {
                         string strRelease = "";
-                        // Only v4 keeps a Release value, read from its Full subkey; it must be
-                        // stored as a DWORD for the int cast.
+                        // Only v4 keeps a Release value, read from its Full subkey; .NET 4.0
+                        // has none, and then the release stays empty.
                         if (versionKeyName == "v4")
                         {
                             RegistryKey host = ndpKey.OpenSubKey("v4\\Full" );
                             if (host != null)
                             {
-                                strRelease = ((int)host.GetValue("Release")).ToString();
+                                strRelease = host.GetValue("Release", "").ToString();
                                 host.Close();
                             }
                         }

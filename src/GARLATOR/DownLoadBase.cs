@@ -88,8 +88,9 @@ namespace GARLATOR
         }
 
         /// <summary>
-        /// When the dialog is cancelled, the client is disposed so the download stops. During a
-        /// Windows shutdown nothing is done, so shutdown is not held up.
+        /// When the dialog is cancelled, the download is cancelled and the client disposed; the
+        /// cancelled download's Completed then leaves the closed form alone. During a Windows
+        /// shutdown nothing is done, so shutdown is not held up.
         /// </summary>
         protected void BaseFormClosing(Object sender, FormClosingEventArgs e)
         {
@@ -98,7 +99,11 @@ namespace GARLATOR
             if (DialogResult == DialogResult.Cancel)
             {
                 // Should only happen if aborted
-                if (webClient != null) webClient.Dispose();
+                if (webClient != null)
+                {
+                    webClient.CancelAsync();
+                    webClient.Dispose();
+                }
             }
         }
 
@@ -117,6 +122,7 @@ namespace GARLATOR
 
         protected void Completed(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Cancelled) return; // the dialog was cancelled and is closed
             pbDownload.Value = 100;
             SetLabelInfo("Laddar ner: " + _strTarget + " (" + pbDownload.Value.ToString() + " %)");
 

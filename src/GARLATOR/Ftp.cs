@@ -416,6 +416,7 @@ namespace GARLATOR
          FtpWebResponse ftpResponse = null;
          BinaryReader r = null;
          Stream reqStream = null;
+         FileStream fs = null;
          try
          {
             // 151013 Skapa först kataloger som inte finns
@@ -429,7 +430,7 @@ namespace GARLATOR
             ftpWebRequest.UsePassive = _bPassive;
 
             // Open source file as a stream
-            FileStream fs = File.OpenRead(strSourcePath);
+            fs = File.OpenRead(strSourcePath);
 
             using (reqStream = ftpWebRequest.GetRequestStream())
             {
@@ -479,8 +480,7 @@ namespace GARLATOR
                       true, true);
                }
             }
-            else
-               ExceptionEx.Log(StringExt.bra("(Ftp.UploadFile) : WebException", 1)
+            ExceptionEx.Log(StringExt.bra("(Ftp.UploadFile) : WebException", 1)
                    + StringExt.bra(we.Message, 1)
                    + "SourcePath: " + StringExt.bra(strSourcePath, 1)
                    + "TargetPath: " + StringExt.bra(strTargetPath, 1)
@@ -501,6 +501,8 @@ namespace GARLATOR
          {
             if (r != null)
                r.Close();
+            if (fs != null)
+               fs.Close();
             if (reqStream != null)
                reqStream.Close();
             if (ftpResponse != null)
@@ -615,8 +617,7 @@ namespace GARLATOR
             if (ftpResponse != null)
                ftpResponse.Close();
          }
-         // Returns true even after a logged failure; callers cannot tell from the result that the
-         // download failed.
+         // A failure never gets here: ExceptionEx.Log throws it on to the caller.
          return true;
       }
 

@@ -44,12 +44,12 @@ namespace GARLATOR
 
 			    using (Process exeProcess = Process.Start(startInfo)) {
 
-				    // All output is read only after the exit. If DISM wrote more than the pipe
-				    // buffer holds, it could block on the write before exiting.
-				    exeProcess.WaitForExit();
-
+				    // The output is read to its end before waiting for the exit, so DISM never
+				    // blocks on a full pipe.
 				    if (!bNoSilentNoResult) 
 					    strResult = exeProcess.StandardOutput.ReadToEnd();
+
+				    exeProcess.WaitForExit();
 			    }
 
 			    bRet = true;
@@ -91,10 +91,9 @@ namespace GARLATOR
                 proc.StartInfo.RedirectStandardOutput = true;
                 proc.StartInfo.CreateNoWindow = true;
                 proc.Start();
-                proc.WaitForExit();
-                // ReadToEnd is called after WaitForExit, so the pipe buffer limit applies here
-                // too.
+                // ReadToEnd comes before WaitForExit, so the tool never blocks on a full pipe.
                 sRetAct = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
 
 	        }
 	        catch (Exception ex) {

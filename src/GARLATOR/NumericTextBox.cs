@@ -13,7 +13,7 @@ namespace GARLATOR
         private bool allowDecimal = false;
 
         // Restricts the entry of characters to digits, and optionally dots, the decimal and group separators,
-        // the negative sign and space, plus editing keystrokes (backspace).
+        // the negative sign and space, plus editing keystrokes (backspace) and control-key combinations.
         protected override void OnKeyPress(System.Windows.Forms.KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
@@ -37,9 +37,9 @@ namespace GARLATOR
             {
                 // decimalSeparator, groupSeparator, and negativeSign are OK
             }
-            else if (e.KeyChar == '\b')
+            else if (Char.IsControl(e.KeyChar))
             {
-                // Backspace key is OK
+                // Backspace and control-key combinations (copy, paste, cut, select-all) are OK
             }
             else if (allowSpace && (e.KeyChar == ' '))
             {

@@ -106,9 +106,8 @@ namespace GARLATOR
       Rectangle rectWorkingArea = Screen.PrimaryScreen.WorkingArea;
 
       ctrl.Size = new Size((int)(rectWorkingArea.Width * dProcentW), (int)(rectWorkingArea.Height * dProcentH));
-      // The centring uses only the working area's width and height, not its origin. When the
-      // primary working area does not start at 0,0, the result is off by that offset.
-      ctrl.Location = new Point((rectWorkingArea.Width - ctrl.Size.Width) / 2, (rectWorkingArea.Height - ctrl.Size.Height) / 2);
+      // Centred in the working area, from its origin (a taskbar at the top or left moves it).
+      ctrl.Location = new Point(rectWorkingArea.X + (rectWorkingArea.Width - ctrl.Size.Width) / 2, rectWorkingArea.Y + (rectWorkingArea.Height - ctrl.Size.Height) / 2);
     }
 
     /// <summary>

@@ -17,13 +17,13 @@ namespace GARLATOR
 
         // For Webtid
 
-        public const string WEBTID_WEB_PATH = "http://downloads.example/webtid/";
+        public const string WEBTID_WEB_PATH = "https://downloads.example/webtid/";
 
         public const string WEBTID_FNAME = "webtid_curver.txt";
 
         // For Dorvobex
 
-        public const string BSM_WEB_PATH = "http://downloads.example/downloads/";
+        public const string BSM_WEB_PATH = "https://downloads.example/downloads/";
 
         public const string BSM_FNAME = "byggsam_curver.txt";
 
@@ -169,9 +169,9 @@ namespace GARLATOR
          */
         public static bool GetUpdateFlagLocal(string strPath)
         {
+            bool bUpdate;
             try
             {
-                bool bUpdate;
                 string strVerData = File.ReadAllText(strPath);
                 ExtractUpdate(out bUpdate, strVerData);
             }
@@ -180,7 +180,7 @@ namespace GARLATOR
                 return false;
             }
 
-            return true;
+            return bUpdate;
         }
 
         public static bool SetUpdateFlagLocal(bool bVal, string strPath)
@@ -350,6 +350,7 @@ namespace GARLATOR
             catch (System.Net.WebException we)
             {
                 Console.WriteLine("\r\nWebException Raised. The following error occured : {0}", we.Status);
+                return false;
             }
             catch (Exception e)
             {
@@ -428,11 +429,11 @@ namespace GARLATOR
                 {
                     bRet = false;
                 }
-                else if (iMajorL == iMajorW && iMinorL == iMinorW && string.CompareOrdinal(strRevL, strRevW) < 0)
+                else if (iMajorL == iMajorW && iMinorL == iMinorW && CompareRevisions(strRevL, strRevW) < 0)
                 {
                     bRet = false;
                 }
-                else if (iMajorL == iMajorW && iMinorL == iMinorW && string.CompareOrdinal(strRevL, strRevW) == 0)
+                else if (iMajorL == iMajorW && iMinorL == iMinorW && CompareRevisions(strRevL, strRevW) == 0)
                 {
                     // Släpp igenom om det skulle vara Beta eller andra special-versioner
 
@@ -463,13 +464,22 @@ namespace GARLATOR
             return bRet;
         }
 
+        // Revisions that are both numbers compare by value (99 before 100), others as text.
+        private static int CompareRevisions(string strRev1, string strRev2)
+        {
+            long lRev1, lRev2;
+            if (long.TryParse(strRev1, out lRev1) && long.TryParse(strRev2, out lRev2))
+                return lRev1.CompareTo(lRev2);
+            return string.CompareOrdinal(strRev1, strRev2);
+        }
+
         // Returns bRun
         public static bool CompareVersions(int iMajor1, int iMinor1, string strRev1, int iMajor2, int iMinor2, string strRev2)
         {
             bool bRet = true;
             try
             {
-                if (string.CompareOrdinal(strRev1, strRev2) < 0)
+                if (CompareRevisions(strRev1, strRev2) < 0)
                 {
                     bRet = false;
                 }
