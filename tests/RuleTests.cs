@@ -36,6 +36,19 @@ namespace Webtid_Install.Tests
         }
 
         [Fact]
+        public void OtherCompany_DataPathIsReadAndWrittenUnderItsOwnKey()
+        {
+            DBBase.SetCompany("bolag-a", true);
+            DBBase.SetCompany("bolag-b", true);
+            BaseForm.Company = "bolag-a";
+            DBBase.SetODBCKey("DRIVER=PostgreSQL Unicode;SERVER=127.0.0.1", "bolag-a");
+            DBBase.SetODBCKey("DRIVER={Microsoft Access Driver (*.mdb)};DBQ=/data/b/objekt.bsm", "bolag-b");
+            Assert.Equal("/data/b\\", ConnectionStringWEBTID.GetDataPath("bolag-b", false));
+            DBBase.SetDataPath("/data/b2/", "bolag-b");
+            Assert.Equal("/data/b2/", Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_CONFIG\Software\BriviRa WEBTID\bolag-b", "DATA_PATH", ""));
+        }
+
+        [Fact]
         public void Registry_AMissingValueGivesTheDefaultAndAMissingKeyNoSubkeys()
         {
             Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\WebtidTest").SetValue("Finns", "x");

@@ -421,7 +421,7 @@ namespace GARLATOR
     ******************************************************************************/
     public static string GetDataPathKey(string strCompany = "")
     {
-      BaseForm.GetCompany(out strCompany);
+      if (strCompany.IsEmpty()) BaseForm.GetCompany(out strCompany);
       if (ConnectionStringWEBTID.UseCompanyReg())
       {
         string strKey = @"Software\BriviRa WEBTID";

@@ -349,7 +349,7 @@ namespace GARLATOR
         hash[strToLookup] = dt.Rows.Count - 1;
         return true;                      //New row added
       }
-      else if (iPos >= dt.Rows.Count) return false;
+      else if (iPos <= -1 || iPos >= dt.Rows.Count) return false;   //Not in hash, no row added
 
       try
       {

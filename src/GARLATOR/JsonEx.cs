@@ -19,9 +19,12 @@ namespace GARLATOR
         public static string DoProperVal(string strVal)
         {
             // Backslashes are doubled first; escaping quotes first would have their added
-            // backslash doubled again. Control characters such as newlines are not escaped.
+            // backslash doubled again. Control characters such as newlines become \u00XX.
             strVal = strVal.Replace("\\", "\\\\").Replace("\"", "\\\"");
-            string str = String.Format("\"{0}\"", strVal);
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in strVal)
+                sb.Append(c < ' ' ? String.Format("\\u{0:x4}", (int)c) : c.ToString());
+            string str = String.Format("\"{0}\"", sb);
 
             return str;
         }

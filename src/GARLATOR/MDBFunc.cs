@@ -89,12 +89,11 @@ namespace GARLATOR
                  */
             };
 
-            // The file is opened read/write with the default sharing, so it fails with an
-            // IOException if the database is open elsewhere. Only EndOfStreamException is caught
-            // below, so other errors reach the caller.
+            // The file is only read, and others may keep it open for reading and writing. Only
+            // EndOfStreamException is caught below, so other errors reach the caller.
             BinaryReader br = new BinaryReader(
                 File.Open
-                (strDBFile, FileMode.Open)
+                (strDBFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)
                 );
 
             try
@@ -159,9 +158,10 @@ namespace GARLATOR
                 return false;
 
             string lastExec = "0";
+            object o = null;
             try
             {
-                object o = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
+                o = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
                 lastExec = "1";
 
                 // Both names use the current date-time string, so a rerun within the same time
@@ -206,6 +206,7 @@ namespace GARLATOR
             }
             finally
             {
+                if (o != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(o);
             }
 
             return true;

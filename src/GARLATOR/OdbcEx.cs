@@ -491,19 +491,21 @@ namespace GARLATOR
 					{
 						cmd.CommandTimeout = 300;
 						OdbcDataReader reader = cmd.ExecuteReader();
-						// The column is read in chunks of 100 bytes. A read shorter than the
-						// buffer marks the last chunk.
+						reader.Read();
+						// The column of the first row is read in chunks of 100 bytes. A read
+						// shorter than the buffer marks the last chunk; only the bytes read are
+						// turned into text.
 						long lBytesRead = reader.GetBytes(iFieldIndex, lIndex, outByte, 0, iBufSz);
 
 						while (lBytesRead == iBufSz)
 						{
-							sb.Append(outByte);
+							sb.Append(Encoding.Default.GetString(outByte));
 							lIndex += iBufSz;
 
 							lBytesRead = reader.GetBytes(iFieldIndex, lIndex, outByte, 0, iBufSz);
 						}
 
-						sb.Append(outByte);
+						sb.Append(Encoding.Default.GetString(outByte, 0, (int)lBytesRead));
 						strFieldValue = sb.ToString();
 						reader.Close();
 					}
@@ -539,15 +541,14 @@ namespace GARLATOR
 	
 		public static bool ByteFieldToFile(OdbcDataReader myreader, int iFieldIndex, string strDestFile)
 		{
-			System.IO.FileStream stream = new System.IO.FileStream(strDestFile, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			System.IO.FileStream stream = new System.IO.FileStream(strDestFile, System.IO.FileMode.Create, System.IO.FileAccess.Write);
 			System.IO.BinaryWriter writer = new System.IO.BinaryWriter(stream);
 
 			long lIndex = 0;
 			int iBufSz = 100;
 			byte[] outByte = new byte[iBufSz];
 
-			// The file is opened with OpenOrCreate, which does not truncate. Writing a shorter
-			// blob over an existing file keeps its old trailing bytes.
+			// The file is opened with Create, which empties an existing file first.
 			long lBytesRead = myreader.GetBytes(iFieldIndex, lIndex, outByte, 0, iBufSz);
 
 			while (lBytesRead == iBufSz)
@@ -1013,8 +1014,8 @@ namespace GARLATOR
 				using (OdbcCommand cmd = new OdbcCommand(strSQL, conn))
 				{
 					cmd.CommandTimeout = 300;
-					// Errors are logged but not rethrown, and the method returns true in every
-					// case.
+					// An error is logged and thrown on by ExceptionEx.Log below, so true means
+					// the statement ran.
 					cmd.ExecuteNonQuery();
 				}
 			}
@@ -1208,8 +1209,7 @@ namespace GARLATOR
 					cmd.Dispose();
 			}
 
-			// This point is reached only after an exception has been logged, and the method then
-			// reports that the record exists.
+			// Not reached: every path above returns, and ExceptionEx.Log throws the error on.
 			return true;
 		}
 
@@ -2742,7 +2742,7 @@ namespace GARLATOR
 			// A leading WHERE in strToAdd is removed, after trimming, so that the keyword is never
 			// doubled.
 			string strAdd = StringExt.Left(strToAdd, 6);
-			StringExt.MakeUpper(strAdd);
+			strAdd = StringExt.MakeUpper(strAdd);
 			StrFunc.TrimLeftRight(ref strAdd);
 			if (strAdd == "WHERE")
 			{
@@ -2825,10 +2825,12 @@ namespace GARLATOR
 					{
 						OdbcDataReader reader = cmd.ExecuteReader();
 						string strValue = "";
+						DB_TYPE dbType = GetDBaseTypeFromConnectionString(strConn);
 						while(reader.Read())
 						{
 							object oVal = reader.GetValue(0);
-							strValue = ObjectExt.GetSafeString(oVal);
+							// Quotes in the value are escaped for the database's dialect.
+							strValue = DoProperSQLString(dbType, ObjectExt.GetSafeString(oVal));
 
 							// NULL values are skipped and never appear in the list. An empty
 							// result returns "", which makes an IN () list invalid.
@@ -2918,13 +2920,13 @@ namespace GARLATOR
 				for (int i=0 ; i<StrFunc.GetFieldCount(strSql, " UNION ") ; i++)
 				{
 					strCount = StrFunc.GetField(strSql, " UNION ", i);
-					// A part with GROUP BY returns one row per group, so its rows are counted. At
-					// this point the whole statement, not just this part, is executed and read.
+					// A part with GROUP BY returns one row per group, so the rows of this part
+					// are counted.
 					if ( StringExt.Find(strCount, "GROUP BY", 0)  != -1 )
 					{
 						lPlus = 0;
-						OdbcEx.SQLFixSQLDialect(conn, ref strSql);
-						using (OdbcCommand cmd = new OdbcCommand(strSql, conn))
+						OdbcEx.SQLFixSQLDialect(conn, ref strCount);
+						using (OdbcCommand cmd = new OdbcCommand(strCount, conn))
 						{
 							OdbcDataReader dr = cmd.ExecuteReader();
 							while (dr.Read())

@@ -462,9 +462,9 @@ namespace GARLATOR
             {
                 strDataPath = Get_DATA_PATH(strCompany);
 
-                // The company is replaced by the current form's company here. The SQL/DSN checks
-                // and the ODBC fallback therefore use that company, not the one passed in.
-                BaseForm.GetCompany(out strCompany);
+                // With no company given, the SQL/DSN checks and the ODBC fallback use the
+                // current form's company.
+                if (strCompany.IsEmpty()) BaseForm.GetCompany(out strCompany);
 
                 if (DBBase.IsSQLDb_Comp(strCompany, bCheck) ||
                     DBBase.IsDSN_Comp(strCompany, bCheck))
@@ -559,10 +559,9 @@ namespace GARLATOR
 
                     case (System.TypeCode.DateTime):
                         DateTime dt = (DateTime)row[strKey];
-                        // Only the seconds part of the time decides the format. A value like
-                        // 10:30:00 has 0 seconds, so it prints as a date only and the hours and
-                        // minutes are dropped.
-                        if (dt.TimeOfDay.Seconds < 1)
+                        // A value at midnight prints as a date only; any other time, such as
+                        // 10:30:00, prints with the time.
+                        if (dt.TimeOfDay.TotalSeconds < 1)
                             strValue = dt.FormatDate(Date.DateFormatType.ISODATE);
                         else
                             strValue = dt.FormatDate(Date.DateFormatType.DATETIME);
@@ -612,7 +611,7 @@ namespace GARLATOR
 
                     case (System.TypeCode.DateTime):
                         DateTime dt = (DateTime)row[iField];
-                        if (dt.TimeOfDay.Seconds < 1)
+                        if (dt.TimeOfDay.TotalSeconds < 1)
                             strValue = dt.FormatDate(Date.DateFormatType.ISODATE);
                         else
                             strValue = dt.FormatDate(Date.DateFormatType.DATETIME);
