@@ -259,9 +259,9 @@ internal class FileFunc
         string strFileContentType = "";
         try
         {
-            // Only the first 30 characters are read, and they are returned through strHeader. No
-            // match or a read error gives an empty type.
-            var sr = new StreamReader(strFilename);
+            // Only the first 30 bytes are read, one character each (ISO-8859-1), and they are
+            // returned through strHeader. No match or a read error gives an empty type.
+            var sr = new StreamReader(strFilename, Encoding.GetEncoding("ISO-8859-1"), false);
             var charArr = new char[30];
             int nCharRead = sr.Read(charArr, 0, 30);
             sr.Close();
@@ -282,11 +282,11 @@ internal class FileFunc
                 strFileContentType = "GIF";
             else if (strHeader2.StartsWith("GIF89a"))
                 strFileContentType = "GIF";
-            else if (strHeader2.StartsWith("II*."))
+            else if (strHeader2.StartsWith("II*\0"))
                 strFileContentType = "TIF";
-            else if (strHeader2.StartsWith("MM.*"))
+            else if (strHeader2.StartsWith("MM\0*"))
                 strFileContentType = "TIF";
-            else if (strHeader2.StartsWith(".PNG.."))
+            else if (strHeader2.StartsWith("\x89PNG\r\n"))
                 strFileContentType = "PNG";
         }
         catch (Exception exc)

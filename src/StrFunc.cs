@@ -1007,9 +1007,8 @@ internal class StrFunc
 	//
 	public static void ReplaceFileName(ref string strPath, string strNewFileName)
 	{
-		// GetDirectoryName gives no trailing backslash, so strNewFileName is appended directly to
-		// the folder name.
-		strPath = Path.GetDirectoryName(strPath) + strNewFileName;
+		// GetDirectoryName gives no trailing separator, so Combine puts one between folder and name.
+		strPath = Path.Combine(Path.GetDirectoryName(strPath), strNewFileName);
 	}
 
 	//
@@ -1693,10 +1692,10 @@ internal class StrFunc
             ArrayList arrEx;
             // Input format is "expression;option;option...". Options are the decimal formats
             // listed below. Any other part, such as a unit, is appended as plain text.
-            // "=2*3;2Decimal; kr" gives "6.00 kr".
+            // "2*3;2Decimal; kr" gives "6.00 kr".
             int iFields = StrFunc.GetFieldCount(str, ";");
             if (iFields >= 2)
-                strEx = "=" + StrFunc.GetField(str, ";", 0);
+                strEx = StrFunc.GetField(str, ";", 0);
             MakeValidString(StrFunc.CONV.BSM_STRING_FORMULA, ref strEx);
             if (iFields >= 2)
                 arrEx = new ArrayList(str.Split(';'));
@@ -2146,7 +2145,7 @@ internal class StrFunc
 		char cChar2 = strMarkers[1];
 		int p = 0;
 		int v = 0;
-		while (p != -1 && v < strDok.Length)
+		while (p != -1 && v != -1 && v < strDok.Length)
 		{
 			p = strDok.IndexOf(cChar1, v);
 			if (p != -1)
@@ -2180,7 +2179,7 @@ internal class StrFunc
 		char cChar2 = strMarkers[1];
 		int p = 0;
 		int v = 0;
-		while (p != -1 && v < strDok.Length)
+		while (p != -1 && v != -1 && v < strDok.Length)
 		{
 			p = strDok.IndexOf(cChar1, v);
 			if (p != -1)
@@ -2362,7 +2361,8 @@ internal class StrFunc
 				return false;
 			if (i > 99)
 				i = 99;
-			Delete(ref strThis, 0, i);
+			// A count larger than the text empties the text.
+			Delete(ref strThis, 0, Math.Min(i, GARLATOR.StringExt.GetLength(strThis)));
 			return true;
 		}
 		else if (nLen == 14 && BeginsWith(strFormat, "trimright"))
@@ -2382,7 +2382,7 @@ internal class StrFunc
 			// Clamping to 0 lets a count larger than the text empty the text.
 			if (idx < 0)
 				idx = 0;
-			Delete(ref strThis, idx, i);
+			Delete(ref strThis, idx, GARLATOR.StringExt.GetLength(strThis) - idx);
 			return true;
 		}
 		//Not left or right or trim left or righ skip this
@@ -2787,7 +2787,8 @@ internal class StrFunc
 	{
 		string strKey, strVal, strOrigCode;
 
-		foreach (DictionaryEntry item in map)
+		// A copy is walked, since the map itself gets new values below.
+		foreach (DictionaryEntry item in new Hashtable(map))
 		{
 			strKey = item.Key.ToString();
 			strVal = item.Value.ToString();
@@ -2845,11 +2846,12 @@ internal class StrFunc
 		}
 		for (int code = 0x20; code <= 0xFF; code++)
 		{
-			// Only upper-case hex escapes from \'20 to \'FF are turned into the matching Latin-1
-			// character, for example \'E5 gives å.
+			// Hex escapes from \'20 to \'FF, upper or lower case, are turned into the matching
+			// Latin-1 character, for example \'E5 or \'e5 gives å.
 			string strTmp = string.Format(@"\'{0:X}", code);
 			string strTmp2 = Convert.ToChar(code).ToString();
 			strThis = strThis.Replace(strTmp, strTmp2);
+			strThis = strThis.Replace(string.Format(@"\'{0:x}", code), strTmp2);
 		}
 
 		strThis = strThis.Replace(@"\'0d\'0a", "\r\n");

@@ -397,25 +397,25 @@ namespace GARLATOR
 		}
 
 		/// <summary>
-		/// dtStart is passed by value, so setting it to now has no effect for the caller; the
-		/// elapsed time comes from an extension method on DateTime.
+		/// With bResetStart the caller's dtStart is set to now; the elapsed time comes from an
+		/// extension method on DateTime.
 		/// </summary>
-		public static long GetElapsedTimeInMilisec(DateTime dtStart, bool bResetStart)
+		public static long GetElapsedTimeInMilisec(ref DateTime dtStart, bool bResetStart)
 		{
 			long lMiliSec = dtStart.GetElapsedTimeInMilisec();
 			if (bResetStart) dtStart = DateTime.Now;
 			return lMiliSec;
 		}
-		public static long GetElapsedTimeInSec(DateTime dtStart, bool bResetStart)
+		public static long GetElapsedTimeInSec(ref DateTime dtStart, bool bResetStart)
 		{
-			long lMiliSec = Date.GetElapsedTimeInMilisec(dtStart, bResetStart);
+			long lMiliSec = Date.GetElapsedTimeInMilisec(ref dtStart, bResetStart);
 			long lSec = lMiliSec/1000;
 			return lSec;
 		}
 
-		public static string GetElapsedTime(DateTime dtStart, bool bResetStart)
+		public static string GetElapsedTime(ref DateTime dtStart, bool bResetStart)
 		{
-			long lMiliSec = Date.GetElapsedTimeInMilisec(dtStart, bResetStart);
+			long lMiliSec = Date.GetElapsedTimeInMilisec(ref dtStart, bResetStart);
 			string strTime = StrFunc.GroupDigits(lMiliSec.ToString());
 			return strTime;
 		}
@@ -842,9 +842,12 @@ namespace GARLATOR
 		public static int GetWeekNum(DateTime dt)
 		{
 			CultureInfo ci = CultureInfo.CurrentCulture;
-			// FirstDay rule: week 1 is the week holding 1 January, weeks start on Monday, and the
-			// calendar comes from the current culture.
-			int iW = ci.Calendar.GetWeekOfYear(dt, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+			// Swedish (ISO 8601) weeks: week 1 is the first week with four days in the new year,
+			// weeks start on Monday. Monday to Wednesday take the week of their Thursday, so
+			// 2024-12-30 is in week 1.
+			DayOfWeek day = ci.Calendar.GetDayOfWeek(dt);
+			if (day >= DayOfWeek.Monday && day <= DayOfWeek.Wednesday) dt = dt.AddDays(3);
+			int iW = ci.Calendar.GetWeekOfYear(dt, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 			return iW;
 
 		}

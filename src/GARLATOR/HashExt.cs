@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace GARLATOR
@@ -213,11 +215,10 @@ namespace GARLATOR
 				var val = hash[strKey].ToString();
 				if (val.IsEmpty()) 
 					return "";
-				// Cutting at iMaxSz-1 keeps one character fewer than the limit, so iMaxSz=5 turns
-				// "abcdefg" into "abcd".
+				// Cut to iMaxSz characters, so iMaxSz=5 turns "abcdefg" into "abcde".
 				if (iMaxSz>0 && val.Length > iMaxSz) {
 					// kolla inte på blanka, vi trimmar sist
-					val = val.Substring(0,iMaxSz-1);
+					val = val.Substring(0,iMaxSz);
 				}
 
 				return(val);
@@ -409,16 +410,23 @@ namespace GARLATOR
 			string strKey;
 			string strVal;
 
-			// Keys are replaced in Hashtable order, so a key that is contained in another key
-			// (such as "1" in "10") can corrupt the longer one depending on which comes first.
+			// All keys are replaced in one pass over the text, the longest first where keys
+			// overlap, so a key inside another key (such as "1" in "10") or inside a value
+			// already put in is left alone.
+			if (map.Count == 0) return;
+			List<string> keys = new List<string>();
 			foreach(DictionaryEntry item in map) {
 				strKey = item.Key.ToString();
-				strVal = item.Value.ToString();
+				keys.Add(strKey);
+			}
+			keys.Sort((a, b) => b.Length.CompareTo(a.Length));
+			strText = Regex.Replace(strText, string.Join("|", keys.ConvertAll(Regex.Escape)), m => {
+				strVal = map[m.Value].ToString();
 				// An empty value turns into "0" so the formula still evaluates as arithmetic.
 				if (strVal.IsEmpty()) 
 					strVal = "0";
-				strText = strText.Replace(strKey, strVal);
-			}
+				return strVal;
+			});
 		}
 		//--------------------------------------------------------------------------------------------
 		static public void  CalculateDocCodeString(this Hashtable mapValues, string strDocCodeFormula, out string strRes) {

@@ -349,6 +349,9 @@ namespace GARLATOR
             // remove data
             m_v.RemoveAt(i);
 
+            // The later rows moved down one place, so the index is rebuilt.
+            ReIndexAll();
+
             return true;
         }
 
@@ -677,7 +680,7 @@ namespace GARLATOR
 		{
 			for (int i = 0; i != m_v.Count; i++)
 			{
-				m_v[i].Add(key, value);
+				m_v[i][key] = value;
 			}
 		}
 
@@ -860,8 +863,9 @@ namespace GARLATOR
       // Make a List<string> list from TermValues
       List<string> list = new List<string>();
 
-      // ensure unique Value, ex="Multi~Time~Data~Time~Type"
-      Dictionary<string, int> mapIndex = new Dictionary<string, int>();
+      // Each value maps to its rows in order, ex="Multi~Time~Data~Time~Type"; rows with the
+      // same value keep their order.
+      Dictionary<string, Queue<int>> mapIndex = new Dictionary<string, Queue<int>>();
 
       for (int i = 0; i != m_v.Count; i++)
       {
@@ -869,7 +873,8 @@ namespace GARLATOR
           strOut = HashExt.GetStr(m_v[i], strKey, 0);
 
           list.Add(strOut);
-          mapIndex.Add(strOut, i);
+          if (!mapIndex.ContainsKey(strOut)) mapIndex.Add(strOut, new Queue<int>());
+          mapIndex[strOut].Enqueue(i);
       }
 
       // Uses natural ordering, so embedded numbers compare by size.
@@ -886,13 +891,14 @@ namespace GARLATOR
       for (int i = 0; i != list.Count; i++)
       {
           string strOut = list[i];
-          int iMultistoreIndex = mapIndex[strOut];
+          int iMultistoreIndex = mapIndex[strOut].Dequeue();
           v2.Add(m_v[iMultistoreIndex]);
       }
 
-			// Replaces the row list with the same row objects in the new order. m_mapKeyToIndex is
-			// not rebuilt here.
+			// Replaces the row list with the same row objects in the new order, and rebuilds the
+			// index for it.
 			m_v = v2;
+			ReIndexAll();
 
 		}
 
@@ -953,6 +959,7 @@ namespace GARLATOR
 			}
 
 			m_v = v2;
+			ReIndexAll();
 		}
 
     /// <summary>
@@ -1213,9 +1220,8 @@ namespace GARLATOR
           case TypeCode.DateTime:
             {
               DateTime dt = (DateTime)objThis;
-              // Only the seconds part is tested, so 10:30:00 still prints as a date alone, and
-              // 10:30:05 adds the time.
-              if (dt.TimeOfDay.Seconds < 1)
+              // Midnight prints as a date alone; any other time, such as 10:30:00, adds the time.
+              if (dt.TimeOfDay.TotalSeconds < 1)
                   strOut = StrFunc.FormatDate(dt, "ISODATE");
               else
                   strOut = StrFunc.FormatDate(dt, "ISODATE H:M:S");
@@ -1313,7 +1319,8 @@ namespace GARLATOR
             }
           case TypeCode.DateTime:
             {
-              dVal = (double)objThis;
+              // Excel serial day, as Date.GetDateValue counts it.
+              dVal = ((DateTime)objThis).ToOADate();
               break;
             }
           case TypeCode.DBNull:
@@ -1443,7 +1450,7 @@ namespace GARLATOR
             }
           case TypeCode.DateTime:
             {
-              dVal = (long)objThis;
+              dVal = (long)((DateTime)objThis).ToOADate();
               break;
             }
           case TypeCode.DBNull:
@@ -1595,7 +1602,7 @@ namespace GARLATOR
 				  // DateTime 
 				  case TypeCode.DateTime:
 					  {
-						  nVal = (int)objThis;
+						  nVal = (int)((DateTime)objThis).ToOADate();
 						  break;
 					  }
 				  // Specifies a database null value.

@@ -248,7 +248,7 @@ namespace GARLATOR
                return strPath;
            else
            {
-               string strRetVal = Mid(strPath, strRoot.Length + 1, 0);
+               string strRetVal = Mid(strPath, strRoot.Length, 0);
                return strRetVal;
            }
        }

@@ -570,9 +570,9 @@ namespace GARLATOR
                     default:
                         strValue = (string)row[strKey].ToString();
                         // iMaxSz 0 or below means no limit. Otherwise the result is cut to iMaxSz
-                        // - 1 characters, so with iMaxSz 5, "abcdefg" gives "abcd".
+                        // characters, so with iMaxSz 5, "abcdefg" gives "abcde".
                         if (iMaxSz > 0 && strValue.Length > iMaxSz)
-                            strValue = strValue.Substring(0, iMaxSz - 1);
+                            strValue = strValue.Substring(0, iMaxSz);
                         return strValue;
 
                 }
@@ -620,7 +620,7 @@ namespace GARLATOR
                     default:
                         strValue = (string)row[iField].ToString();
                         if (iMaxSz > 0 && strValue.Length > iMaxSz)
-                            strValue = strValue.Substring(0, iMaxSz - 1);
+                            strValue = strValue.Substring(0, iMaxSz);
                         return strValue;
 
                 }
