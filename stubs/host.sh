@@ -69,12 +69,17 @@ for name in dorvobex.se downloads.example checkip.dyndns.org; do
   grep -qE "^127\.0\.0\.1[[:space:]].*\b$name\b" /etc/hosts || echo "127.0.0.1 $name" >> /etc/hosts
 done
 
-# Its certificate, trusted by the system and by Mono.
+# Its certificate, trusted by the system and by Mono; each host folder has its own subject and
+# trusted file, so that one folder's certificate never replaces another's.
+id=$(printf '%s' "$WEBTID_HOST" | md5sum | cut -c1-8)
 if [ ! -f "$WEBTID_HOST/server.pem" ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=downloads.example" \
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=downloads.example/O=WEBTID host $id" \
     -addext "subjectAltName=DNS:downloads.example,DNS:dorvobex.se,DNS:checkip.dyndns.org" \
     -keyout "$WEBTID_HOST/server.key" -out "$WEBTID_HOST/server.pem" 2>/dev/null
-  cp "$WEBTID_HOST/server.pem" /usr/local/share/ca-certificates/webtid-host.crt
+fi
+ca=/usr/local/share/ca-certificates/webtid-host-$id.crt
+if ! cmp -s "$WEBTID_HOST/server.pem" "$ca"; then
+  cp "$WEBTID_HOST/server.pem" "$ca"
   update-ca-certificates >/dev/null 2>&1
   cert-sync --quiet /etc/ssl/certs/ca-certificates.crt >/dev/null 2>&1 || true
 fi
