@@ -395,7 +395,7 @@ namespace Microsoft.Web.Administration
 
         public ObjectState Stop() { return _manager.States["site:" + Name] = ObjectState.Stopped; }
 
-        /// <summary>Shown where the installer writes a site into its log (InstallFm.3.cs).</summary>
+        /// <summary>Shown where the installer writes a site into its log (InstallFm.InstallWebtid.cs).</summary>
         public override string ToString() { return Name; }
     }
 
