@@ -19,8 +19,7 @@ namespace Webtid_Install
 
         public string GetCompanyName()
         {
-            string strName = tbCompany.Text.Trim();
-            return strName;
+            return tbCompany.Text.Trim();
         }
 
         private void btnOK_Click(object sender, EventArgs e)

@@ -33,7 +33,7 @@ namespace Webtid_Install
 
 			GARLATOR.BaseForm.Company = strCompany;
 
-			bool c = GARLATOR.ConnectionStringWEBTID.UseCompanyReg();
+			bool bUseCompanyReg = GARLATOR.ConnectionStringWEBTID.UseCompanyReg();
 
 			FillCompanyCombo( strCompanyTxt, true, true, cmbCompany, arrCompanies, _cmbSource, cmbCompany_SelectedIndexChanged );
 
@@ -52,11 +52,11 @@ namespace Webtid_Install
 
 			// Per-company mode is on when a company was passed in or the registry is already set
 			// up per company.
-			cbCompany.Checked = GARLATOR.StringExt.IsNotEmpty( strCompany ) || c;
+			cbCompany.Checked = GARLATOR.StringExt.IsNotEmpty( strCompany ) || bUseCompanyReg;
 
 			// The URLs are read from the database only when the registry is not in per-company
 			// mode.
-			if ( !c )
+			if ( !bUseCompanyReg )
 			{
 				// Read url from database
 				GetUrlFromDb();
@@ -86,9 +86,9 @@ namespace Webtid_Install
 		{
 			try
 			{
-				bool b	= GARLATOR.ConnectionStringWEBTID.UseCompanyReg();
+				bool bUseCompanyReg	= GARLATOR.ConnectionStringWEBTID.UseCompanyReg();
 
-				if ( !b && !bAlwaysFill )
+				if ( !bUseCompanyReg && !bAlwaysFill )
 					return;
 		
 				// Detached while the source is rebuilt so binding does not trigger a company
@@ -114,15 +114,15 @@ namespace Webtid_Install
 
 					// The company is saved before the DataSource is bound and put back afterwards,
 					// so binding cannot leave BaseForm.Company changed.
-					string s						= GARLATOR.BaseForm.Company;
+					string strCompany				= GARLATOR.BaseForm.Company;
 					cmbCompany.DataSource			= new BindingSource( cmbSource, null );
-					GARLATOR.BaseForm.Company					= s;
+					GARLATOR.BaseForm.Company					= strCompany;
 
 					cmbCompany.SelectedIndexChanged += selectedIndexChanged;
 
 					if ( bSelect )
 					{
-						if ( b && GARLATOR.StringExt.IsNotEmpty( strCompanyTxt ) )
+						if ( bUseCompanyReg && GARLATOR.StringExt.IsNotEmpty( strCompanyTxt ) )
 							cmbCompany.SelectedValue	= GARLATOR.BaseForm.Company;
 						else
 							cmbCompany.SelectedIndex	= -1;
@@ -324,10 +324,10 @@ namespace Webtid_Install
 			try
 			{
 				string strCurDir	= tbDataPath.Text.Trim();
-				bool bCreateDir;
+				bool bSQL;
 				// The folder is filled in and given access rights only if the user confirms the
 				// chooser.
-				if ( SetPathToByggData_Base( ref strCurDir, out bCreateDir ) )
+				if ( SetPathToByggData_Base( ref strCurDir, out bSQL ) )
 				{
 					tbDataPath.Text = strCurDir;
 

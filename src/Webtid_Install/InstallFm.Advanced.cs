@@ -515,7 +515,6 @@ namespace Webtid_Install
             try
             {
                 ServerManager serverManagerIIS = new ServerManager();
-                ArrayList al = new ArrayList();
 
                 InsertLogItem("Antal webbplatser", LI.None, serverManagerIIS.Sites.Count.ToString());
 
@@ -610,7 +609,7 @@ namespace Webtid_Install
                 ClearReportList();
 
                 InsertLogItem("Surfa till SystemInställningar", LI.None, "");
-                string strCmp41 = "";
+                string strCompanyArg = "";
                 // When company registers are in use, a company must be chosen. Its value is sent
                 // as ft; otherwise ft is left out of the URL.
                 if (ConnectionStringWEBTID.UseCompanyReg() == true)
@@ -621,7 +620,7 @@ namespace Webtid_Install
                         cbCompany.Focus();
                         return;
                     }
-                    strCmp41 = "&ft=" + BaseForm.Company;
+                    strCompanyArg = "&ft=" + BaseForm.Company;
                 }
 
 
@@ -639,7 +638,7 @@ namespace Webtid_Install
                 GARLATOR.DBBase.ReadGlobalReg("WEBTID_URL", out _strIntern, "", ConnectionStringWEBTID.GetConnectionString());
                 if (!_strIntern.EndsWith("/"))
                     _strIntern += "/";
-                string strURL = _strIntern + "default.aspx?md=si" + strCmp41 + "&pw=" + strTimeNo;
+                string strURL = _strIntern + "default.aspx?md=si" + strCompanyArg + "&pw=" + strTimeNo;
                 Process.Start(strURL);
             }
             catch (Exception ex)

@@ -20,7 +20,7 @@ namespace Webtid_Install
 
 		private bool Install_IIS(bool bDelAllSites)
 		{
-            System.Windows.Forms.Cursor currentCursor = System.Windows.Forms.Cursor.Current;
+            Cursor currentCursor = Cursor.Current;
             try
             {
                 string strVersion = AppHelper.GetOSProductName();
@@ -412,7 +412,7 @@ namespace Webtid_Install
 				InsertLogItem("Packa upp " + strWEBTID_EXE, LI.OK, "Till: " + strWEBTIDPath);
 				
 				//new zip to reduce .Net req
-                System.IO.Compression.Zipper.UnPack(strDownlPath, strWEBTIDPath);
+                Zipper.UnPack(strDownlPath, strWEBTIDPath);
 			}
 			catch(Exception e)
 			{

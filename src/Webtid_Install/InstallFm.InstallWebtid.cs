@@ -77,9 +77,8 @@ namespace Webtid_Install
 
 				Cursor.Current = Cursors.WaitCursor;
 
-				DirectoryInfo info = null;
 				// ScrLogAndException logs the failure and throws, so the install stops here.
-				try { info = Directory.CreateDirectory(strPathWWWRoot); } catch(Exception e1) { ScrLogAndException("Skapa katalog.", strPathWWWRoot, e1.Message); }
+				try { Directory.CreateDirectory(strPathWWWRoot); } catch(Exception e1) { ScrLogAndException("Skapa katalog.", strPathWWWRoot, e1.Message); }
 
 				SetRightsWEBTID(strPathWWWRoot, WEBTID_EXE, new InsertLogItem_d(InsertLogItem), new ScrLogAndException_d(ScrLogAndException));
 
@@ -162,13 +161,13 @@ namespace Webtid_Install
 				if (!UnzipWebtid(strLocalPath, strPathWWWRoot, WEBTID_EXE, new InsertLogItem_d(InsertLogItem), new ScrLogAndException_d(ScrLogAndException))) return false;
 
 				RegistryKey sreg = Registry.CurrentConfig.CreateSubKey("GARLATOR_WWW");
-				bool ODBC_ok = false, ODBC_RES = false, DATA_PATH = false;
+				bool bOdbc = false, bOdbcRes = false, bDataPath = false;
 				string[] values = sreg.GetValueNames();
 				foreach (string value in values)
 				{
-					if ("ODBC" == value) ODBC_ok = true;
-					if ("ODBC_RES" == value) ODBC_RES = true;
-					if ("DATA_PATH" == value) DATA_PATH = true;
+					if ("ODBC" == value) bOdbc = true;
+					if ("ODBC_RES" == value) bOdbcRes = true;
+					if ("DATA_PATH" == value) bDataPath = true;
 				}
 
                 // The Access ODBC driver name must match the process bitness: a 64-bit process
@@ -195,14 +194,14 @@ namespace Webtid_Install
                 // Existing ODBC, ODBC_RES and DATA_PATH values are never overwritten, so a
                 // reinstall keeps whatever connection the customer already has; only missing names
                 // get defaults.
-                if (!ODBC_ok)
+                if (!bOdbc)
                 {
                     if (bSqlConnection)
                         sreg.SetValue("ODBC", @"DRIVER=SQL Server;SERVER=aaa.bbb.ccc.eee\sql_namn,port;DATABASE=db_namn;UID=garlator;PWD=hemligt");
                     else
                         sreg.SetValue("ODBC", "DRIVER={" + strDriver + "}" + strSoFile + ";DBQ=" + _strDataPath + "objekt.bsm");
 				}
-				if (!ODBC_RES)
+				if (!bOdbcRes)
 				{
                     if (bSqlConnection)
                         sreg.SetValue("ODBC_RES", @"DRIVER=SQL Server;SERVER=aaa.bbb.ccc.eee\sql_namn,port;DATABASE=db_namn;UID=garlator;PWD=hemligt");
@@ -210,11 +209,11 @@ namespace Webtid_Install
                         sreg.SetValue("ODBC_RES", "DRIVER={" + strDriver + "}" + strSoFile + ";DBQ=" + _strDataPath + "resurser.bsm");
 				}
 
-				if (!DATA_PATH) sreg.SetValue("DATA_PATH", _strDataPath);
+				if (!bDataPath) sreg.SetValue("DATA_PATH", _strDataPath);
 
 				// The SQL placeholder connection string is offered for editing only when ODBC was
 				// just written here; an existing value is left alone.
-				if (!ODBC_ok & bSqlConnection) RedigeraAnslutningsStr();
+				if (!bOdbc & bSqlConnection) RedigeraAnslutningsStr();
 
 				InsertLogItem("Registernycklar", LI.OK, "Koppling mot databasen.");
 
@@ -222,7 +221,7 @@ namespace Webtid_Install
 
                 // The driver check runs only for Access and only when the ODBC value was newly
                 // written, since an existing value may point at another driver.
-                if (!bSqlConnection && (!ODBC_ok) && !GARLATORReg.IsODBCDriverPresent(strDriver))
+                if (!bSqlConnection && (!bOdbc) && !GARLATORReg.IsODBCDriverPresent(strDriver))
 				{
 					DialogResult reply = MessageBox.Show("Drivrutinen som behövs är inte installerad.\n\n" + strDriver + "\n\nVill du installera den nu ?","WEBTID Installationsprogram",MessageBoxButtons.YesNo);
 					if (reply == DialogResult.Yes)
@@ -342,7 +341,6 @@ namespace Webtid_Install
 			try
 			{
                 Microsoft.Web.Administration.ServerManager srvMgr = new Microsoft.Web.Administration.ServerManager();
-				ArrayList list = new ArrayList();
 				foreach(Site s in srvMgr.Sites)
 				{
 					if (s.Applications.Count > 0 && s.Applications[0].VirtualDirectories.Count > 0)
@@ -383,7 +381,6 @@ namespace Webtid_Install
 			try
 			{
 				Microsoft.Web.Administration.ServerManager srvMgr = new Microsoft.Web.Administration.ServerManager();
-				ArrayList list = new ArrayList();
 				if (bLog) InsertLogItem("Antal webbplatser", LI.None, srvMgr.Sites.Count.ToString());
 				else strInfo = "Antal webbplatser: " + srvMgr.Sites.Count.ToString();
 				foreach(Site s in srvMgr.Sites)
@@ -396,10 +393,9 @@ namespace Webtid_Install
 						string strBindnings = "Bindning saknas!";
 						if (s.Bindings.Count > 0) strBindnings = s.Bindings[0].Protocol + " " + s.Bindings[0].BindingInformation;
 
-						string strPhysPath2 = System.Environment.ExpandEnvironmentVariables(s.Applications[0].VirtualDirectories[0].PhysicalPath);
 						string strWebtidSite = "";
 						LI li = LI.None;
-						if (File.Exists( strPhysPath2 + "\\Settings_garlator_321_1.aspx"))
+						if (File.Exists( strPhysPath + "\\Settings_garlator_321_1.aspx"))
 						{
 							strWebtidSite = " -- Sannolikt en WEBTID-site";
 							li = LI.OK;

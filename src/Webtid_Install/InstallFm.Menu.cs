@@ -66,8 +66,7 @@ namespace Webtid_Install {
                     dlg.OverwritePrompt = true;
                     if (dlg.ShowDialog() != DialogResult.OK) return;
                     using (DownloadFm f = new DownloadFm("https://dorvobex.se/downloads/dotNET/ndp48-x86-x64-allos-enu.exe", dlg.FileName, "Laddar hem .NET 4.8")) {
-                        DialogResult result = f.ShowDialog();
-                        if (result != DialogResult.OK) {
+                        if (f.ShowDialog() != DialogResult.OK) {
                             InsertLogItem("Nerladdning av .NET 4.8 avbruten", LI.Error, f._strError);
                             return;
                         }

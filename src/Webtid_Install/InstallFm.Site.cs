@@ -55,8 +55,7 @@ namespace Webtid_Install
         } //if (bOnSSL)
         //---------------
 
-        bool bHandlerMatch = false;
-        AddOrCheckHandleMappings(site.Name, InsertLogItem, ScrLogAndException,bHandlerMatch); // Automatically correct and log if necessary
+        AddOrCheckHandleMappings(site.Name, InsertLogItem, ScrLogAndException, false); // Only check, and log what is missing
 
         // Control Authentication
         CheckAutentisering(smIIS, site.Name); // Defaults... (Log not OK...)
@@ -93,29 +92,29 @@ namespace Webtid_Install
         //---------------
         string   dotNetVersion = "v4.0";
   
-        Microsoft.Web.Administration.Application pool = site.Applications[0];
-        if (String.Compare(_strWebtidPool, pool.ApplicationPoolName, true) != 0)
+        Microsoft.Web.Administration.Application appWebtid = site.Applications[0];
+        if (String.Compare(_strWebtidPool, appWebtid.ApplicationPoolName, true) != 0)
         {
           InsertLogItem("Programpool", LI.Error,
-            @"Fel pool (eller fel namn på poolen). Skall vara: " + _strWebtidPool + @". Är: " + pool.ApplicationPoolName + ".");
+            @"Fel pool (eller fel namn på poolen). Skall vara: " + _strWebtidPool + @". Är: " + appWebtid.ApplicationPoolName + ".");
           return false;
         }
-        if (bLogOK) InsertLogItem("Programpool", LI.OK, pool.ApplicationPoolName);
+        if (bLogOK) InsertLogItem("Programpool", LI.OK, appWebtid.ApplicationPoolName);
 
-        ApplicationPool wapp = smIIS.ApplicationPools[pool.ApplicationPoolName];
-        if (wapp.ManagedRuntimeVersion != dotNetVersion)
-          InsertLogItem("Programpool:: .Net CLR-version", LI.Error, @"Pool:" + _strWebtidPool + ". Version skall vara: " + dotNetVersion + ", (är " + wapp.ManagedRuntimeVersion + ")");
+        ApplicationPool poolWebtid = smIIS.ApplicationPools[appWebtid.ApplicationPoolName];
+        if (poolWebtid.ManagedRuntimeVersion != dotNetVersion)
+          InsertLogItem("Programpool:: .Net CLR-version", LI.Error, @"Pool:" + _strWebtidPool + ". Version skall vara: " + dotNetVersion + ", (är " + poolWebtid.ManagedRuntimeVersion + ")");
         else if (bLogOK) InsertLogItem("Programpool::Net-version", LI.OK, dotNetVersion);
         
-        if (wapp.ManagedPipelineMode != ManagedPipelineMode.Integrated)
+        if (poolWebtid.ManagedPipelineMode != ManagedPipelineMode.Integrated)
           InsertLogItem("Programpool::ManagedPipelineMode", LI.Error, @"Siten använder fel PipelineMode (inte 'Integrated')!");
         else if (bLogOK) InsertLogItem("Programpool::ManagedPipelineMode", LI.OK, "Integrated mode.");
 
-        if (wapp.State != ObjectState.Started)
+        if (poolWebtid.State != ObjectState.Started)
           InsertLogItem("Programpool::Status", LI.Error, "Ej startad!");
         else if (bLogOK) InsertLogItem("Programpool::Status", LI.OK, "Startad");
 
-        bool bIs32BitAppOnWin64 = wapp.Enable32BitAppOnWin64;
+        bool bIs32BitAppOnWin64 = poolWebtid.Enable32BitAppOnWin64;
         if (AppHelper.IsThisAppRunning64Bit())
         {
           if (bIs32BitAppOnWin64)
@@ -142,9 +141,9 @@ namespace Webtid_Install
           return false;
         }
         InsertLogItem(@"Registry GARLATOR_WWW::ODBC", LI.OK, strValue);
-        string   appPoolIsX86     = DBBase.GetConnectionDriver(strValue);
+        string   strDriver        = DBBase.GetConnectionDriver(strValue);
 
-        if (!CheckAndLogODBCDriver(appPoolIsX86, bIs32BitAppOnWin64)) return false;
+        if (!CheckAndLogODBCDriver(strDriver, bIs32BitAppOnWin64)) return false;
  
         if (!GARLATORReg.GetCurrConfigVal("GARLATOR_WWW", "ODBC_RES", out strValue, "") || StringExt.IsEmpty(strValue))
         {
@@ -152,8 +151,8 @@ namespace Webtid_Install
           return false;
         }
         InsertLogItem(@"Registry GARLATOR_WWW::ODBC_RES", LI.OK, strValue);
-        appPoolIsX86 = DBBase.GetConnectionDriver(strValue);
-        if (!CheckAndLogODBCDriver(appPoolIsX86, bIs32BitAppOnWin64)) return false;
+        strDriver = DBBase.GetConnectionDriver(strValue);
+        if (!CheckAndLogODBCDriver(strDriver, bIs32BitAppOnWin64)) return false;
         //---------------
 
 
@@ -266,13 +265,9 @@ namespace Webtid_Install
       FolderBrowserDialog fd = new FolderBrowserDialog();
       fd.Description = "Om Access: ange sökväg till databasen (BYGGsamordnarens: 'objekt.bsm').\n\nOm SQL: ange istället sökväg till projekt-mappen. Om FTP: ange en temporär/godtycklig sökväg (detta justeras senare i DATA_PATH).";
 
-      string strPathWebTID = strFolder;
+      fd.SelectedPath      = Directory.Exists(strFolder) ? strFolder : @"C:\";
 
-      string strGueesPath  = Directory.Exists(strPathWebTID) ? strPathWebTID : @"C:\";
-      fd.SelectedPath      = strGueesPath;
-
-      DialogResult ret     = fd.ShowDialog();
-      if (ret != System.Windows.Forms.DialogResult.OK) return false;
+      if (fd.ShowDialog() != DialogResult.OK) return false;
 
       strFolder = fd.SelectedPath;
 
@@ -351,8 +346,7 @@ namespace Webtid_Install
         DownloadFm fm = new DownloadFm(@"https://downloads.example/downlwebtid/WEBTID_Install.pdf",
                                        strLocalPath,
                                        @"Hämtar Instruktioner...");
-        DialogResult ret = fm.ShowDialog();
-        if (ret != System.Windows.Forms.DialogResult.OK)
+        if (fm.ShowDialog() != DialogResult.OK)
         {
           MessageBox.Show("Det gick inte att hämta instruktions-filen!\r\n\r\n" + fm._strError, "WEBTID-Installation",MessageBoxButtons.OK,MessageBoxIcon.Error);
           return;
@@ -469,7 +463,7 @@ namespace Webtid_Install
     {
       try
       {
-        if (MessageBox.Show(@"Är du säker på att du vill installera en uppdatering av WEBTID-Server?", "Uppdatera WEBTID-Server", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No) return;
+        if (MessageBox.Show(@"Är du säker på att du vill installera en uppdatering av WEBTID-Server?", "Uppdatera WEBTID-Server", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
         
         listViewResult.Items.Clear();
 
@@ -516,7 +510,7 @@ namespace Webtid_Install
         ofd.Filter = "WEBTID (*.exe)|*.exe";
         ofd.FilterIndex = 0;
         ofd.RestoreDirectory = false;
-        if (ofd.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+        if (ofd.ShowDialog() != DialogResult.OK)
         {
           InsertLogItem(@"Uppdateringen misslyckades", LI.Error, "Ingen fil valdes");
           return;
@@ -602,8 +596,7 @@ namespace Webtid_Install
         if (drQuest!= DialogResult.Yes) return;
 
         AccDownFm fmAQ = new AccDownFm();
-        DialogResult ret = fmAQ.ShowDialog();
-        if (ret != System.Windows.Forms.DialogResult.OK) return;
+        if (fmAQ.ShowDialog() != DialogResult.OK) return;
 
         if (AccDownFm.RET.GET_32 == fmAQ._Ret || AccDownFm.RET.GET_64 == fmAQ._Ret)
         {
@@ -631,8 +624,7 @@ namespace Webtid_Install
           DownloadFm fm = new DownloadFm(strDownFile,
                                          strLocalPath,
                                          @"Laddar hem " + strBitVers + "-bitars Access-drivrutin.");
-          DialogResult retDown = fm.ShowDialog();
-          if (retDown != System.Windows.Forms.DialogResult.OK)
+          if (fm.ShowDialog() != DialogResult.OK)
           {
             InsertLogItem(@"Ladda hem " + strBitVers + "-bitars Access-drivrutin", LI.Error, fm._strError);
             InsertLogItem(@"WEBTID Installation", LI.Error, "Avbruten!");

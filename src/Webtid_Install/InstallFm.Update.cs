@@ -67,7 +67,7 @@ namespace Webtid_Install
                 // marker page and its root application has a pool name.
                 if (site == null && GARLATOR.StringExt.IsEmpty(strSite))
                 {
-                    System.Collections.ArrayList alSites = new System.Collections.ArrayList();
+                    ArrayList alSites = new ArrayList();
                     if (Program._bDebug)
                         InsertLogItem("Funna webplatser:", LI.Debug, serverManager.Sites.Count.ToString());
                     foreach (Site candidateSite in serverManager.Sites)
@@ -110,7 +110,7 @@ namespace Webtid_Install
                     if (alSites.Count > 1)
                     {
                         SelSiteFm selSite = new SelSiteFm(alSites, "");
-                        if (selSite.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        if (selSite.ShowDialog() != DialogResult.OK)
                         {
                             InsertLogItem("Uppdatering Avbruten!", LI.Error, "");
                             return false;
@@ -121,8 +121,7 @@ namespace Webtid_Install
                         }
                     }
                     InsertLogItem("Site Detekterad:", LI.OK, site.Name);
-                    string appPoolName2 = site.Applications[0].ApplicationPoolName;
-                    InsertLogItem("Programpool:", LI.OK, appPoolName2);
+                    InsertLogItem("Programpool:", LI.OK, site.Applications[0].ApplicationPoolName);
                 }
                 // Bindings[0] is read below for the protocol, so a site with no bindings cannot be
                 // handled.
@@ -449,7 +448,7 @@ namespace Webtid_Install
                 ServicesSection services = serviceModel.Services;
                 //Retrieve the service from Services  by passing the Service Name that we are Editing
                 ServiceElementCollection svcCollection = services.Services;
-                ServiceElement svcElement = (ServiceElement)svcCollection["WebTid.WebtidSrv"];
+                ServiceElement svcElement = svcCollection["WebTid.WebtidSrv"];
 
                 //Retrieve the EndPoint of the Service. Remember service can have multiple endpoints pointing to different binding
                 ServiceEndpointElement svcEndpointElement = svcElement.Endpoints[0];
@@ -641,13 +640,11 @@ namespace Webtid_Install
             {
                 using (ServerManager serverManager = new ServerManager())
                 {
-                    Site superSite = serverManager.Sites[site.Name];
                     Microsoft.Web.Administration.Configuration config = serverManager.GetApplicationHostConfiguration();
-                    var loc = config.GetLocationPaths();
                     // The location path is the site name plus the application path. For a root
                     // application "/" this gives, for example, "Default Web Site/".
-                    Microsoft.Web.Administration.ConfigurationSection fineTuning = config.GetSection("system.webServer/security/access", site.Name + site.Applications[0].Path);
-                    bResult = ((int)fineTuning["sslFlags"] > 0);
+                    Microsoft.Web.Administration.ConfigurationSection accessSection = config.GetSection("system.webServer/security/access", site.Name + site.Applications[0].Path);
+                    bResult = ((int)accessSection["sslFlags"] > 0);
                 }
             }
             catch (Exception ex)
@@ -754,19 +751,19 @@ namespace Webtid_Install
         /// </summary>
         private bool CheckAndLogODBCDriver(string strDriver, bool bAppPoolIs32)
         {
-            bool bIs64 = GARLATORReg.IsODBCDriverPresent(strDriver);
+            bool bPresent = GARLATORReg.IsODBCDriverPresent(strDriver);
             string str64Bit = "64 Bit";
             // The default label follows this process's bitness, because the first lookup reads the
             // registry view of the current process.
             if (!GARLATOR.AppHelper.IsThisAppRunning64Bit())
                 str64Bit = "32 Bit";
-            if ((bAppPoolIs32 || OS.Is64OS()) && !bIs64)
+            if ((bAppPoolIs32 || OS.Is64OS()) && !bPresent)
             {
-                bIs64 = GARLATORReg.Is32BitODBCDriverPresent(strDriver);
+                bPresent = GARLATORReg.Is32BitODBCDriverPresent(strDriver);
                 str64Bit = "32 Bit";
             }
             strDriver = strDriver + " " + str64Bit;
-            if (!bIs64)
+            if (!bPresent)
             {
                 InsertLogItem("Angiven drivrutin saknas", LI.Error, strDriver + " Kontrollen avbruten!");
                 return false;

@@ -126,11 +126,11 @@ namespace Webtid_Install
                 ServerManager iisManager = new ServerManager();
                 // The pool may not exist yet on a fresh machine, in which case the 32/64-bit menu
                 // state is left unchanged.
-                ApplicationPool _iisPool = iisManager.ApplicationPools[_strWebtidPool];
+                ApplicationPool poolWebtid = iisManager.ApplicationPools[_strWebtidPool];
 
-                if (_iisPool != null)
+                if (poolWebtid != null)
                 {
-                    if (_iisPool.Enable32BitAppOnWin64) UpdateMenuItem32_64(64);
+                    if (poolWebtid.Enable32BitAppOnWin64) UpdateMenuItem32_64(64);
                 }
                 iisManager.Dispose();
 
@@ -429,14 +429,14 @@ namespace Webtid_Install
 
                     if (strAttribVal == "ServiceModel")
                     {
-                        ConfigurationAttribute attrib4 = confel.GetAttribute("preCondition");
-                        string strAttribVal4 = attrib4.Value.ToString();
+                        ConfigurationAttribute attribPreCondition = confel.GetAttribute("preCondition");
+                        string strPreCondition = attribPreCondition.Value.ToString();
 
-                        if (strAttribVal4 != "managedHandler,runtimeVersionv2.0")
+                        if (strPreCondition != "managedHandler,runtimeVersionv2.0")
                         {
                             if (bFix)
                             {
-                                attrib4.Value = "managedHandler,runtimeVersionv2.0";
+                                attribPreCondition.Value = "managedHandler,runtimeVersionv2.0";
                                 // CommitChanges writes applicationHost.config right away. The
                                 // message says a restart may be needed before IIS picks it up.
                                 manager.CommitChanges();
@@ -558,9 +558,9 @@ namespace Webtid_Install
         {
             InsertLogItem("- - - - - - - - - - - - - - -", LI.None, "");
             InsertLogItem("Kontroll av IIS.", LI.None, "Startad...");
-            bool bvar = CheckIIS(false);
+            bool bResult = CheckIIS(false);
             InsertLogItem("Kontroll av IIS.", LI.OK, "Klar!");
-            return bvar;
+            return bResult;
         }
 
         private void btnCheckIIS_Click(object sender, EventArgs e)

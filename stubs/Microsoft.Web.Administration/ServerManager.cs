@@ -95,11 +95,6 @@ namespace Microsoft.Web.Administration
 
         private static string Trim(string location) { return (location ?? "").Trim('/'); }
 
-        public string[] GetLocationPaths()
-        {
-            return Document.Root.Elements("location").Select(l => (string)l.Attribute("path") ?? "").ToArray();
-        }
-
         private static XElement Find(XElement parent, string sectionPath)
         {
             XElement node = parent;
