@@ -52,7 +52,6 @@ namespace GARLATOR
         public static bool IsAnyProcess(string strProcessName) 
         {
             Process[] listOfRunningInstances = Process.GetProcessesByName(strProcessName);
-            int nProcs = listOfRunningInstances.GetLength(0);
             if (listOfRunningInstances == null || listOfRunningInstances.Length == 0) return false;
             return true;
         }
@@ -65,7 +64,6 @@ namespace GARLATOR
         public static void EndAllProcess(string strProcessName)
         {
             Process[] listOfRunningInstances = Process.GetProcessesByName(strProcessName);
-            int nProcs = listOfRunningInstances.GetLength(0);
             if (listOfRunningInstances == null || listOfRunningInstances.Length == 0) return;
 
             foreach (Process process in listOfRunningInstances)
@@ -83,14 +81,11 @@ namespace GARLATOR
         {
             if( StringExt.IsNotEmpty( strLogFile ) ) FileFunc.WriteToLogFile( strLogFile, "AppHelper::ExecuteFile: " + strExeOrFileToOpen );
 
-            string strLogDetails = string.Empty;
-            string strErrorDetails = string.Empty;
-
             try
             {
                 if( StringExt.IsNotEmpty( strLogFile ) ) FileFunc.WriteToLogFile( strLogFile, "Startar: " + strExeOrFileToOpen );
 
-                Process process = Process.Start( strExeOrFileToOpen );
+                Process.Start( strExeOrFileToOpen );
                 return true;
             }
             catch( Exception Ex )

@@ -102,7 +102,6 @@ namespace GARLATOR
     ******************************************************************************/
     public static string GetConnectionStringKey(string strCompany)
     {
-      string StrOriginal = strCompany;
       if (UseCompanyReg() && strCompany.IsNotEmpty())
       {
         if (strCompany.Length > 0)
@@ -1497,8 +1496,8 @@ namespace GARLATOR
               string nAdress = OdbcEx.GetFieldVal(dr, 5);
               string nPostnr = OdbcEx.GetFieldVal(dr, 6);
               string nOrt = OdbcEx.GetFieldVal(dr, 7);
-              string nAtal1 = OdbcEx.GetFieldVal(dr, 8);
-              string nAtal2 = OdbcEx.GetFieldVal(dr, 9);
+              string nTel = OdbcEx.GetFieldVal(dr, 8);
+              string nTel2 = OdbcEx.GetFieldVal(dr, 9);
               string nMobil = OdbcEx.GetFieldVal(dr, 10);
               string nFax = OdbcEx.GetFieldVal(dr, 11);
               string nRegnr = OdbcEx.GetFieldVal(dr, 12);
@@ -1521,8 +1520,8 @@ namespace GARLATOR
               hash.SetAt("<porgpostadress>",   nAdress);
               hash.SetAt("<porgpostnr>",       nPostnr);
               hash.SetAt("<porgort>",          nOrt);
-              hash.SetAt("<porgtel>",          nAtal1);
-              hash.SetAt("<porgtel2>",         nAtal2);
+              hash.SetAt("<porgtel>",          nTel);
+              hash.SetAt("<porgtel2>",         nTel2);
               hash.SetAt("<porgmobil>",        nMobil);
               hash.SetAt("<porgfax>",          nFax);
               hash.SetAt("<porgepost>",        nEpost);

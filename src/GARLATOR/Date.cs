@@ -30,7 +30,7 @@ namespace GARLATOR
 		/// </summary>
 		private static int DateGetjuliandaynr(int year, int month, int day)
 		{
-			int lLeapAdd = mlen[(int)month];
+			int lLeapAdd = mlen[month];
 
 			if (month > 2)
 				if (Date_IsLeapyear(year))

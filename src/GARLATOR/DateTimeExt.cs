@@ -12,8 +12,7 @@ namespace GARLATOR
     #region FormatDate
     public static string FormatDate(this DateTime dt, Date.DateFormatType ftType)
     {
-      string strRet = Date.FormatDate(dt, ftType);
-      return strRet;
+      return Date.FormatDate(dt, ftType);
     } 
     #endregion
 
@@ -24,10 +23,10 @@ namespace GARLATOR
     /// </summary>
     public static long GetElapsedTimeInMilisec(this DateTime dtStart)
     {
-      DateTime d2 = System.DateTime.Now; 
+      DateTime dtNow = System.DateTime.Now;
       // Uses local time, so a clock or daylight-saving change between start and now can skew the
       // result or make it negative.
-      long lTime = (long)(d2 - dtStart).TotalMilliseconds;
+      long lTime = (long)(dtNow - dtStart).TotalMilliseconds;
       return lTime;
     }
 

@@ -42,10 +42,8 @@ namespace GARLATOR
                 strLogFile = StringExt.GetDirectoryName(strApplicationPath) + "Error_log.txt";
                 Store(strLogFile, strMsg);
             }
-            catch (Exception e)
+            catch
             {
-                string strExc;
-                strExc = e.Message;
             }
 
             if (bShowMessage)
@@ -76,10 +74,8 @@ namespace GARLATOR
                     Store(strLogFile, strMsg);
                 }
             }
-            catch (Exception e)
+            catch
             {
-                string strExc;
-                strExc = e.Message;
             }
 
             // throw exception so that wrapping container can react upon it....
@@ -107,10 +103,8 @@ namespace GARLATOR
                 strApplicationPath = Application.ExecutablePath;
                 strDebugNamePath = StringExt.GetDirectoryName(strApplicationPath) + "Debug_log.txt";
             }
-            catch (Exception e)
+            catch
             {
-                string strExc;
-                strExc = e.Message;
             }
             return strDebugNamePath;
         }
@@ -121,10 +115,8 @@ namespace GARLATOR
             try
             {
             }
-            catch (Exception e)
+            catch
             {
-                string strExc;
-                strExc = e.Message;
             }
             return false;
         }

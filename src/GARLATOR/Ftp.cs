@@ -155,7 +155,6 @@ namespace GARLATOR
                }
                list.Add(strNext);
             }
-            string resultmsg = ftpResponse.StatusDescription;
          }
          catch (WebException we)
          {
@@ -337,8 +336,6 @@ namespace GARLATOR
 
             // Gör anrop
             ftpResponse = (FtpWebResponse)ftpWebRequest.GetResponse();
-
-            string strStatus = ftpResponse.StatusDescription;
          }
          catch (WebException we)
          {
@@ -370,7 +367,6 @@ namespace GARLATOR
          try
          {
             strPath = strPath.Replace("\\", "/");
-            ArrayList strPathAL = new ArrayList();
             string[] pathSplit;
 
             char[] parameters = new char[] { '/' };
@@ -460,7 +456,6 @@ namespace GARLATOR
 
                // get response
                ftpResponse = (FtpWebResponse)ftpWebRequest.GetResponse();
-               string resultmsg = ftpResponse.StatusDescription;
             }
          }
          catch (WebException we)
@@ -581,7 +576,6 @@ namespace GARLATOR
                   }
                   fs.Write(buffer, 0, readCount);
                }
-               string resultmsg = ftpResponse.StatusDescription;
             }
          }
          catch (WebException we)

@@ -36,7 +36,7 @@ namespace GARLATOR
         /// </summary>
         public string CheckScriptProcessorPaths()
         {
-            StringBuilder _errMsg = new StringBuilder();
+            StringBuilder sbErrMsg = new StringBuilder();
 
             foreach (ConfigurationElement configurationElement in _handlersCollection)
             {
@@ -50,10 +50,10 @@ namespace GARLATOR
                 if (StringExt.Find(sp, @"\\", 2) >= 0)
                 {
                     string name = ObjectExt.GetSafeString(configurationElement.Attributes["name"].Value);
-                    _errMsg.AppendFormat("{0} Felaktig sökväg: {1}", name, sp);
+                    sbErrMsg.AppendFormat("{0} Felaktig sökväg: {1}", name, sp);
                 }
             }
-            return _errMsg.ToString();
+            return sbErrMsg.ToString();
         }
 
         /// <summary>

@@ -178,9 +178,8 @@ namespace GARLATOR
 
 					OdbcEx.ExecuteSQL(conn, strSQL, false);
 				}
-				catch (Exception e)
+				catch
 				{
-					String strExMsg = e.Message;
 					return false;
 				}
 			}
@@ -262,9 +261,8 @@ namespace GARLATOR
 					dt = conn.GetSchema("COLUMNS", (string[])arrRestrictions.ToArray(typeof(string)));
 					return dt;
 				}
-				catch (Exception e)
+				catch
 				{
-					String strExMsg = e.Message;
 				}
 			}
 			return dt;
@@ -284,9 +282,8 @@ namespace GARLATOR
 					dt = conn.GetSchema("TABLES");
 					return dt;
 				}
-				catch (Exception e)
+				catch
 				{
-					String strExMsg = e.Message;
 				}
 			}
 			return dt;
@@ -324,9 +321,8 @@ namespace GARLATOR
 					}
 					return dt;
 				}
-				catch (Exception e)
+				catch
 				{
-					String strExMsg = e.Message;
 				}
 			}
 			return dt;
@@ -348,9 +344,8 @@ namespace GARLATOR
 						return true;
 				}
 			}
-			catch (Exception e)
+			catch
 			{
-				String strExMsg = e.Message;
 			}
 			return false;
 		}
@@ -1141,7 +1136,7 @@ namespace GARLATOR
 					try
 					{
 						// returns number of records in table.
-						object count = cmd.ExecuteScalar();
+						cmd.ExecuteScalar();
 					}
 					catch(Exception)
 					{
@@ -2847,9 +2842,8 @@ namespace GARLATOR
 					conn.Close();
 				}
 			}
-			catch(Exception e)
+			catch
 			{
-				string s = e.Message;
 				return "";
 			}
 
@@ -2895,9 +2889,8 @@ namespace GARLATOR
 					conn.Close();
 				}
 			}
-			catch(Exception e)
+			catch
 			{
-				string s = e.Message;
 				return "";
 			}
 

@@ -756,9 +756,8 @@ namespace GARLATOR
             {
                 tSpan = TimeSpan.Parse(strTimeSpan);
             }
-            catch (Exception ex)
+            catch
             {
-                string s = ex.Message;
                 return false;
             }
             return true;

@@ -69,13 +69,13 @@ namespace GARLATOR
             foreach (string strS in strStrs)
             {
                 nCount++;
-                string[] strIonStrs = strS.Split('?');
+                string[] strFieldValue = strS.Split('?');
                 string strField = "";
                 string strValue = "";
-                if (strIonStrs.Length >= 1)
-                    strField = strIonStrs[0];
-                if (strIonStrs.Length >= 2)
-                    strValue = strIonStrs[1];
+                if (strFieldValue.Length >= 1)
+                    strField = strFieldValue[0];
+                if (strFieldValue.Length >= 2)
+                    strValue = strFieldValue[1];
 
                 if (strField == "DATABASE")
                 {
@@ -126,7 +126,6 @@ namespace GARLATOR
         {
             // Any exception from parsing is shown to the user in a message box and not rethrown.
             // The map may then be left partly filled.
-            string[] aCmdLine = System.Environment.GetCommandLineArgs();
             try
             {
                 string strCmdLine = "";
