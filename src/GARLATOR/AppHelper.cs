@@ -239,8 +239,7 @@ namespace GARLATOR
 
         /// <summary>
         /// Builds a comma-separated list such as "v3.5 (3.5.1) SP1" from every NDP subkey whose
-        /// name starts with "v". An empty host name opens the local machine's hive. Expects the NDP
-        /// key to exist.
+        /// name starts with "v". Expects the NDP key to exist.
         /// </summary>
         public static void GetDotNetVersionFromRegistry( out string strVersions )
         {
@@ -257,11 +256,11 @@ namespace GARLATOR
                         // has none, and then the release stays empty.
                         if (versionKeyName == "v4")
                         {
-                            RegistryKey host = ndpKey.OpenSubKey("v4\\Full" );
-                            if (host != null)
+                            RegistryKey fullKey = ndpKey.OpenSubKey("v4\\Full" );
+                            if (fullKey != null)
                             {
-                                strRelease = host.GetValue("Release", "").ToString();
-                                host.Close();
+                                strRelease = fullKey.GetValue("Release", "").ToString();
+                                fullKey.Close();
                             }
                         }
 
@@ -340,11 +339,11 @@ namespace GARLATOR
             strVersions = "";
             try
             {
-                RegistryKey host = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\ASP.NET\");
-                if (host == null) return;
+                RegistryKey aspNetKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\ASP.NET\");
+                if (aspNetKey == null) return;
 
-                foreach (string versionKeyName in host.GetSubKeyNames()) strVersions = StringExt.Add(strVersions, versionKeyName, ", ");
-                host.Close();
+                foreach (string versionKeyName in aspNetKey.GetSubKeyNames()) strVersions = StringExt.Add(strVersions, versionKeyName, ", ");
+                aspNetKey.Close();
             }
             catch (Exception Ex)
             {

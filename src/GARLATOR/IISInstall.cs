@@ -73,7 +73,7 @@ namespace GARLATOR
             string sRetAct = "";
             // The cursor is saved so the finally block can restore it even when starting the
             // process throws.
-            Cursor crSurCursor = Cursor.Current;
+            Cursor crCurCursor = Cursor.Current;
 		    try {
                 Cursor.Current = Cursors.WaitCursor;
 
@@ -100,7 +100,7 @@ namespace GARLATOR
 		        ExceptionEx.Log("(InstallFm.ControlWEBTIDSite) " + StringExt.BR(1) + ex.Message, true, true);
 	        }
 	        finally {
-              Cursor.Current = crSurCursor;
+              Cursor.Current = crCurCursor;
 	        }
 	        return sRetAct;
         }
@@ -151,10 +151,10 @@ namespace GARLATOR
 
                 // Söker efter den
                 bool bFound = false;
-                foreach (var  mime1 in staticContentCollection) {
+                foreach (var mime in staticContentCollection) {
                     // Existing entries are lowered too, so the comparison ignores case on both
                     // sides.
-                    string strSuffixMime = mime1["fileExtension"].GetSafeString().ToLower();
+                    string strSuffixMime = mime["fileExtension"].GetSafeString().ToLower();
                     if (strSuffixMime.CompareTo(strSuffixToRegister) == 0) bFound = true;
                 }
 

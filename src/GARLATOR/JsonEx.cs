@@ -264,9 +264,9 @@ namespace GARLATOR
 
                 // The dynamic argument must expose Count and an integer indexer; otherwise binding
                 // throws here and the whole copy is logged and abandoned.
-                int nroBjects = dObjectArray.Count;
+                int nrOfObjects = dObjectArray.Count;
 
-                for (int i = 0; i < nroBjects; i++)
+                for (int i = 0; i < nrOfObjects; i++)
                 {
                     Hashtable hash = new Hashtable();
 

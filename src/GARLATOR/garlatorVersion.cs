@@ -333,11 +333,11 @@ namespace GARLATOR
             // Open a request for the target resource
             try
             {
-                HttpWebRequest hRerquest = (HttpWebRequest)WebRequest.Create(strPrg);
-                hRerquest.Timeout = 4000;
+                HttpWebRequest hRequest = (HttpWebRequest)WebRequest.Create(strPrg);
+                hRequest.Timeout = 4000;
 
                 Stream objStream;
-                using (objStream = hRerquest.GetResponse().GetResponseStream())
+                using (objStream = hRequest.GetResponse().GetResponseStream())
                 {
 
                     using (StreamReader objReader = new StreamReader(objStream))
