@@ -647,8 +647,7 @@ internal class StrFunc
 	//
 	public static void WriteToIniFile(string strIniFile, string Section, string Key, string Value)
 	{
-		long result = WritePrivateProfileString(Section, Key, Value, strIniFile);
-        result = 0;
+		WritePrivateProfileString(Section, Key, Value, strIniFile);
 	}
 
 	public static void WriteToIniFileBool(string strIniFile, string Section, string Key, bool bValue)
@@ -656,8 +655,7 @@ internal class StrFunc
 		string str = "0";
 		if (bValue)
 			str = "1";
-		long result = WritePrivateProfileString(Section, Key, str, strIniFile);
-        result = 0;
+		WritePrivateProfileString(Section, Key, str, strIniFile);
 	}
 
 	public static void WriteToIniFile(string strIniFile, string Section, string Key, bool bVal)
@@ -665,28 +663,25 @@ internal class StrFunc
 		string strVal = "0";
 		if (bVal)
 			strVal = "1";
-		long result = WritePrivateProfileString(Section, Key, strVal, strIniFile);
-        result = 0;
+		WritePrivateProfileString(Section, Key, strVal, strIniFile);
     }
 
     //
     public static string GetRegistryVal(Microsoft.Win32.RegistryKey rootKey, string strSubKey, string strKey)
     {
-        RegistryKey rk = rootKey;
-        RegistryKey sk1 = rk.OpenSubKey(strSubKey, false);
+        RegistryKey subKey = rootKey.OpenSubKey(strSubKey, false);
         string registryValue = "";
-        if (sk1 == null)
+        if (subKey == null)
             return null;
         else
         {
             try
             {
-                registryValue = (string)sk1.GetValue(strKey);
+                registryValue = (string)subKey.GetValue(strKey);
                 return registryValue;
             }
-            catch (Exception e)
+            catch
             {
-                string str = e.Message;
                 return null;
             }
         }
@@ -708,7 +703,7 @@ internal class StrFunc
 		// never used, only its length.
 		int iLen = 5;
 		StringBuilder sb = new StringBuilder(iLen);
-		int iRetVal = GetPrivateProfileString(Section, Key, "", sb, iLen, strIniFile);
+		GetPrivateProfileString(Section, Key, "", sb, iLen, strIniFile);
 		if (sb.Length == 0)
 			return true;
 		return false;
@@ -736,7 +731,7 @@ internal class StrFunc
 		StringBuilder sb = new StringBuilder(iLen);
 		// Values longer than the buffer are cut off by the API. An empty file name returns ""
 		// before any file access.
-		int iRetVal = GetPrivateProfileString(Section, Key, strDefault, sb, iLen, strIniFile);
+		GetPrivateProfileString(Section, Key, strDefault, sb, iLen, strIniFile);
 		return sb.ToString();
     }
     //
@@ -771,9 +766,8 @@ internal class StrFunc
                 arrItems.Add(s);
             }
         }
-        catch (Exception ex)
+        catch
         {
-            string str2 = ex.Message;
             // Any read failure, such as a missing file, returns false. Lines already added stay in
             // arrItems.
             return false;
@@ -787,7 +781,7 @@ internal class StrFunc
             return "";
         int iLen = GetMaxIniValueLength();
         StringBuilder sb = new StringBuilder(iLen);
-        int iRetVal = GetPrivateProfileString(Section, Key, "", sb, iLen, strIniFile);
+        GetPrivateProfileString(Section, Key, "", sb, iLen, strIniFile);
         return sb.ToString();
     }
     //
@@ -815,9 +809,8 @@ internal class StrFunc
         {
             iValue = int.Parse(RetVal);
         }
-        catch (Exception e)
+        catch
         {
-            string str = e.Message;
             return false;
         }
         return true;
@@ -842,9 +835,8 @@ internal class StrFunc
             if (iRetVal < iMinValue)
                 iRetVal = iMinValue;
         }
-        catch (Exception e)
+        catch
         {
-            string str = e.Message;
             return iDefaultValue;
         }
         return iRetVal;
@@ -1420,16 +1412,14 @@ internal class StrFunc
 		int i = nDefault;
 		if (string.IsNullOrEmpty(strIntVal))
 			return i;
-		bool success = false;
 		try
 		{
 			// Returns nDefault for empty input. A failed parse returns 0, not nDefault, because
 			// TryParse resets its out value.
-			success = Int32.TryParse(strIntVal, out i);
+			Int32.TryParse(strIntVal, out i);
 		}
-		catch (Exception e)
+		catch
 		{
-			string strErr = e.Message;
 		}
 		return i;
 	}
@@ -1841,8 +1831,7 @@ internal class StrFunc
 
 	public static void FindEraseRest(ref string strThis, string cLookfor, bool bEraseLookfor)
 	{
-		string strLook = cLookfor;
-		int iRet = strThis.IndexOf(strLook);
+		int iRet = strThis.IndexOf(cLookfor);
 		if (-1 == iRet)
 			return;
 		if (bEraseLookfor)
@@ -1932,8 +1921,7 @@ internal class StrFunc
 
 	public static void ReverseFindEraseRest(ref string strThis, string cLookfor, bool bEraseLookfor)
 	{
-		string strLook = cLookfor;
-		int iRet = strThis.LastIndexOf(strLook);
+		int iRet = strThis.LastIndexOf(cLookfor);
 		if (iRet == -1)
 			return;
 		string str;
@@ -1972,8 +1960,7 @@ internal class StrFunc
 	//
 	public static void ReverseFindEraseBegin(ref string strThis, string cLookfor, bool bEraseLookfor)
 	{
-		string strLook = cLookfor;
-		int iRet = strThis.LastIndexOf(strLook);
+		int iRet = strThis.LastIndexOf(cLookfor);
 
 		if (iRet == -1)
 			return;
@@ -1990,7 +1977,6 @@ internal class StrFunc
 	//
 	public static void FindEraseBegin(ref string strThis, string cLookfor, bool bEraseLookfor)
 	{
-		string strLook = cLookfor;
 		int iRet = GARLATOR.StringExt.Find(strThis, cLookfor);
 		if (-1 == iRet)
 			return;
@@ -2210,33 +2196,31 @@ internal class StrFunc
 
 	public static string[] Split(string strArr, string strDel, bool bRemoveEmpty = true)
 	{
-		string[] str1 = new string[] { strDel };
-		string[] aRetVal = strArr.Split(str1, bRemoveEmpty ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None);
+		string[] arrDel = new string[] { strDel };
+		string[] aRetVal = strArr.Split(arrDel, bRemoveEmpty ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None);
 		return aRetVal;
 	}
 	//
 	public static byte[] GetStringAsByte(string strValue)
 	{
 		// Copies the UTF-16 code units as they are, two bytes per character, not an encoded form.
-		Byte[] fooByte = new byte[strValue.Length * 2];
-		Buffer.BlockCopy(strValue.ToCharArray(), 0, fooByte, 0, fooByte.Length);
-		return fooByte;
+		Byte[] bytes = new byte[strValue.Length * 2];
+		Buffer.BlockCopy(strValue.ToCharArray(), 0, bytes, 0, bytes.Length);
+		return bytes;
 	}
 
 	//
 	public static byte[] StringToAnsiBytes(string strValue)
 	{
 		// Code page 1252 maps characters it cannot represent to a replacement character.
-		Encoding fooAnsi = Encoding.GetEncoding(1252);
-		Byte[] myBytes = fooAnsi.GetBytes(strValue);
-		return myBytes;
+		Encoding encAnsi = Encoding.GetEncoding(1252);
+		return encAnsi.GetBytes(strValue);
 	}
 	//
 	public static string AnsiBytesToString(byte[] bytes1252)
 	{
-		Encoding fooAnsi = Encoding.GetEncoding(1252);
-		string fooString = fooAnsi.GetString(bytes1252);
-		return fooString;
+		Encoding encAnsi = Encoding.GetEncoding(1252);
+		return encAnsi.GetString(bytes1252);
 	}
 
 	//UTF8 -> ISO-8859-1
@@ -2247,8 +2231,7 @@ internal class StrFunc
 
 		byte[] utfBytes = UTF8.GetBytes(value);
 		byte[] isoBytes = Encoding.Convert(UTF8, ISO, utfBytes);
-		string msg = ISO.GetString(isoBytes);
-		return msg;
+		return ISO.GetString(isoBytes);
 	}
 	//
 	//  Konvertering från UTF-8 till ISO 8859
@@ -2257,13 +2240,12 @@ internal class StrFunc
 	public static string UTF8ToISO8859(string strText)
 	{
 		Encoding utf8 = Encoding.UTF8;
-		Encoding iOL = Encoding.GetEncoding("ISO-8859-1");
+		Encoding iso8859 = Encoding.GetEncoding("ISO-8859-1");
 		var utfBytes = utf8.GetBytes(strText);
-		var isoBytes = Encoding.Convert(utf8, iOL, utfBytes);
-		var isoChars = new char[iOL.GetCharCount(isoBytes, 0, isoBytes.Length)];
-		iOL.GetChars(isoBytes, 0, isoBytes.Length, isoChars, 0);
-		string msg = new string(isoChars);
-		return msg;
+		var isoBytes = Encoding.Convert(utf8, iso8859, utfBytes);
+		var isoChars = new char[iso8859.GetCharCount(isoBytes, 0, isoBytes.Length)];
+		iso8859.GetChars(isoBytes, 0, isoBytes.Length, isoChars, 0);
+		return new string(isoChars);
 	}
 	//
 	//
@@ -2276,8 +2258,7 @@ internal class StrFunc
 		var utfBytes7 = Encoding.Convert(utf7, utf8, utfBytes);
 		var isoChars = new char[utf8.GetCharCount(utfBytes7, 0, utfBytes7.Length)];
 		utf8.GetChars(utfBytes7, 0, utfBytes7.Length, isoChars, 0);
-		string msg = new string(isoChars);
-		return msg;
+		return new string(isoChars);
 	}
 	//
 
@@ -2415,17 +2396,17 @@ internal class StrFunc
 		strBSMALLDIR = GetDirectory(Directories.GET_BSM_MALLAR2_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			MakeRelativePath(ref strMallPath, strBSMALLDIR);
-		// These raw numbers are the constants for template folders 3 to 5, which have no value in
-		// the Directories enum.
-		strBSMALLDIR = GetDirectoryEx(35);
+		// Template folders 3 to 5 have no value in the Directories enum, so their DIR_ constants
+		// are used.
+		strBSMALLDIR = GetDirectoryEx(DIR_BSM_MALLAR3_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			MakeRelativePath(ref strMallPath, strBSMALLDIR);
 		//
-		strBSMALLDIR = GetDirectoryEx(36);
+		strBSMALLDIR = GetDirectoryEx(DIR_BSM_MALLAR4_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			MakeRelativePath(ref strMallPath, strBSMALLDIR);
 		//
-		strBSMALLDIR = GetDirectoryEx(37);
+		strBSMALLDIR = GetDirectoryEx(DIR_BSM_MALLAR5_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			MakeRelativePath(ref strMallPath, strBSMALLDIR);
 		//Templ
@@ -2434,15 +2415,15 @@ internal class StrFunc
 		strBSMALLDIR = GetDirectory(Directories.GET_BSM_TEMPLATE2_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			StrFunc.MakeRelativePath(ref strMallPath, strBSMALLDIR);
-		strBSMALLDIR = GetDirectoryEx(38);
+		strBSMALLDIR = GetDirectoryEx(DIR_BSM_TEMPLATE3_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			StrFunc.MakeRelativePath(ref strMallPath, strBSMALLDIR);
 		//
-		strBSMALLDIR = GetDirectoryEx(39);
+		strBSMALLDIR = GetDirectoryEx(DIR_BSM_TEMPLATE4_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			StrFunc.MakeRelativePath(ref strMallPath, strBSMALLDIR);
 		//
-		strBSMALLDIR = GetDirectoryEx(40);
+		strBSMALLDIR = GetDirectoryEx(DIR_BSM_TEMPLATE5_DIRECTORY);
 		if (!GARLATOR.StringExt.IsEmpty(strBSMALLDIR))
 			StrFunc.MakeRelativePath(ref strMallPath, strBSMALLDIR);
 	}
@@ -2451,9 +2432,6 @@ internal class StrFunc
 	public static void GetDirectoryEx(out string strOut, uint iDirToGet)
 	{
 		strOut = "";
-		char[] chArr = new char[MAX_PATH];
-
-		char[] chBuf = new char[MAX_PATH];
 		switch (iDirToGet)
 		{
 			case DIR_WINDOWS_TEMP_DIR:
@@ -2468,7 +2446,7 @@ internal class StrFunc
 			case DIR_INSTALLED_FROM_DIRECTORY:
 				strOut = "";
 				break;
-			case 12:
+			case DIR_BCD_DIRECTORY:
 				// The BCD folder is looked up in this order: the BCDPath setting, BCDData under
 				// the install source, fixed drives D to G, then BCDData under the data folder. If
 				// none exists the result is "".
@@ -2494,21 +2472,21 @@ internal class StrFunc
 				strOut = "G:\\BCDData";
 				if (Directory.Exists(strOut))
 					return;
-				GetDirectoryEx(out strOut, 6);
+				GetDirectoryEx(out strOut, DIR_DATA_DIRECTORY);
 				AddDirToPath(ref strOut, "BCDData");
 				if (Directory.Exists(strOut))
 					break;
 				strOut = "";
 				return;
 
-			case 19:
+			case DIR_BCD2_DIRECTORY:
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "BCDPath2");
 				// When BCDPath2 is not set, "" is returned without a trailing backslash.
 				if (GARLATOR.StringExt.IsEmpty(strOut))
 					return;
 
 				break;
-			case 20:
+			case DIR_USER_BCD_DIRECTORY:
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "UserBCDPath");
 				if (GARLATOR.StringExt.IsEmpty(strOut))
 				{
@@ -2517,7 +2495,7 @@ internal class StrFunc
 				}
 
 				break;
-			case 22:
+			case DIR_NEW_GARLATOR_APP_FILES:
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "Installationsfiler");
 				break;
 			case DIR_APPLICATION_DIRECTORY:
@@ -2537,20 +2515,20 @@ internal class StrFunc
 					StrFunc.RemoveFromEnd(ref strOut, 1);
 				return;
 
-			case 33:
-			case 34:
-			case 25:
-			case 24:
-			case 23:
-			case 27:
-			case 28:
-			case 29:
-			case 30:
-			case 31:
-			case 16:
-			case 42:
-			case 41:
-			case 32:
+			case DIR_ALLUSER_DESKTOP_FOLDER:
+			case DIR_APPDATA_FOLDER:
+			case DIR_LOCAL_APPDATA_FOLDER:
+			case DIR_COMMONFILES_FOLDER:
+			case DIR_DESKTOP_FOLDER:
+			case DIR_PINNED_TASKBAR:
+			case DIR_PINNED_STARTMENU:
+			case DIR_PROGRAMS:
+			case DIR_STARTMENU:
+			case DIR_COMMON_STARTMENU:
+			case DIR_GLOBALPROJ_DIRECTORY:
+			case BS_DIR_LOCAL_TEMP_DIR:
+			case BS_DIR_APPLICATION_TALDATO_BIN:
+			case BS_DIR_APPLICATION_ROOT_DIRECTORY:
 				// Not implemented
 				break;
 
@@ -2574,15 +2552,15 @@ internal class StrFunc
 					AddDirToPath(ref strOut, "Egna mallar");
 				}
 				break;
-			case 35:
+			case DIR_BSM_MALLAR3_DIRECTORY:
 				GARLATOR.StringExt.Empty(strOut);
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "Mallar3");
 				break;
-			case 36:
+			case DIR_BSM_MALLAR4_DIRECTORY:
 				GARLATOR.StringExt.Empty(strOut);
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "Mallar4");
 				break;
-			case 37:
+			case DIR_BSM_MALLAR5_DIRECTORY:
 				GARLATOR.StringExt.Empty(strOut);
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "Mallar5");
 				break;
@@ -2595,15 +2573,15 @@ internal class StrFunc
 					AddDirToPath(ref strOut, "Templ");
 				}
 				break;
-			case 38:
+			case DIR_BSM_TEMPLATE3_DIRECTORY:
 				GARLATOR.StringExt.Empty(strOut);
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "TemplPath3");
 				break;
-			case 39:
+			case DIR_BSM_TEMPLATE4_DIRECTORY:
 				GARLATOR.StringExt.Empty(strOut);
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "TemplPath4");
 				break;
-			case 40:
+			case DIR_BSM_TEMPLATE5_DIRECTORY:
 				GARLATOR.StringExt.Empty(strOut);
 				GARLATOR.DBBase.WinApp_GetProfileString(out strOut, "Settings", "TemplPath5");
 				break;
@@ -2866,11 +2844,9 @@ internal class StrFunc
 		// leaves the text unchanged.
 		if (len < 0 || len > (strLen - pos))
 			len = strLen - pos;
-		string sh1 = GARLATOR.StringExt.Mid(strThis, 0, pos);
-		string sh2 = GARLATOR.StringExt.Mid(strThis, pos + len, 0);
-		sh1 += sh2;
-		strThis = sh1;
-		return strThis;
+		string strHead = GARLATOR.StringExt.Mid(strThis, 0, pos);
+		string strTail = GARLATOR.StringExt.Mid(strThis, pos + len, 0);
+		return strHead + strTail;
 	}
 
 	public static bool IsValidString(string strThis, int iTypeToCheck)
