@@ -178,9 +178,8 @@ internal class FileFunc
                     // skipped and the copy goes on.
                     File.Copy(fi.FullName, newDest, true);
                 }
-                catch (Exception ex)
+                catch
                 {
-                    var s = ex.Message;
                     // If file is in use, ignore
                 }
                 // Bytes are counted even when the copy failed, so progress keeps moving past
@@ -454,9 +453,9 @@ internal class FileFunc
     // ------------------- GetFileInAppDirWriteTime ---------------------
     public static string GetFileInAppDirWriteTime(string strFileName)
     {
-        string d = GetApplicationDir();
-        d = StrFunc.AddFilenameToPath2(d, strFileName);
-        return (GetFileWriteTime(d));
+        string strPath = GetApplicationDir();
+        strPath = StrFunc.AddFilenameToPath2(strPath, strFileName);
+        return (GetFileWriteTime(strPath));
     }
 
     public static bool CopyFileIfNewer(string strSourceDir, string strTargetDir, string strFileName, string strLogFile)
@@ -1060,7 +1059,7 @@ internal class FileFunc
             if (strLogFile.IsNotEmpty()) WriteToLogFile(strLogFile, "FileFunc.OpenOfficeFile (via Process.Start) Startar: " + strExe + " Parameter: " + strParameters);
             Process theProcess = Process.Start(strExe, strParameters);
             // Check if process started
-            bool bIdle = theProcess.WaitForInputIdle(10000);
+            theProcess.WaitForInputIdle(10000);
 
             // Check if process != null
             if (theProcess == null)
@@ -1090,7 +1089,7 @@ internal class FileFunc
             if (strLogFile.IsNotEmpty()) WriteToLogFile(strLogFile, "Startar: " + strParameters);
             // The fallback passes the quoted path to the shell, so the program registered for the
             // file type opens it. True is returned even if this fails too.
-            Process theProcess = Process.Start(strParameters);
+            Process.Start(strParameters);
         }
         catch (System.Exception ex)
         {
@@ -1167,9 +1166,8 @@ internal class FileFunc
             // The existing attributes are kept and only Hidden is added. Any error gives false.
             File.SetAttributes(strPath, File.GetAttributes(strPath) | FileAttributes.Hidden);
         }
-        catch (Exception ex)
+        catch
         {
-            var s = ex.Message;
             return (false);
         }
         return (true);
@@ -1276,9 +1274,8 @@ internal class FileFunc
             else
                 bLocked = true;
         }
-        catch (Exception ex)
+        catch
         {
-            var sMess = ex.Message;
             bLocked = true;
         }
     }

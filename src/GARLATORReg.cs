@@ -99,8 +99,6 @@ class GARLATORReg
                 if (regR == null)
                     return "";
 
-                int iCount = regR.SubKeyCount;
-
                 // If no subkey parses, or all parse to zero or less, the result stays "".
                 double dMaxVersion = 0;
                 
@@ -174,20 +172,20 @@ class GARLATORReg
             strReasons = "";
             
             // 1
-            RegistryKey regR = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Component Based Servicing\RebootPending");
+            RegistryKey regPending = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Component Based Servicing\RebootPending");
             // Both keys are always checked, so the reasons string can list "RebootPending,
             // RebootRequired".
-            if (regR != null)
+            if (regPending != null)
                 strReasons = "RebootPending";
 
             // 2
-            RegistryKey regR2 = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\WindowsUpdate\\Auto Update\\RebootRequired");
-            if (regR2 != null)
+            RegistryKey regRequired = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\WindowsUpdate\\Auto Update\\RebootRequired");
+            if (regRequired != null)
                 strReasons = strReasons.Add("RebootRequired", ", ");
 
 
             // A restart is reported if either key exists; the key values are not examined.
-            return (regR != null || regR2 != null);
+            return (regPending != null || regRequired != null);
         }
 
         public static bool SetVal(RegistryKey keyMain, string strSubKey, string strName, bool bVal)
@@ -343,9 +341,8 @@ class GARLATORReg
             // does not exist or cannot be removed.
             rootKey.DeleteSubKeyTree(strSubKey);
         }
-        catch (Exception e)
+        catch
         {
-            string msg = e.Message;
             return false;
         }
 
@@ -366,9 +363,8 @@ class GARLATORReg
             val = subKey.GetValue(strKey).GetSafeString();
             return val;
         }
-        catch (Exception e)
+        catch
         {
-            string msg = e.Message;
         }
 
         return "";
